@@ -5,6 +5,9 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.IO;
+using System.Threading.Tasks;
 
 #pragma warning restore 105
 namespace InterShareSdk {
@@ -356,6 +359,12 @@ public class InternalDiscovery : IInternalDiscovery, IDisposable {
         this.pointer = pointer;
     }
 
+    public InternalDiscovery(DeviceListUpdateDelegate? @delegate) :
+        this(
+    _UniffiHelpers.RustCallWithError(FfiConverterTypeDiscoverySetupError.INSTANCE, (ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_intershare_sdk_fn_constructor_internaldiscovery_new(FfiConverterOptionalTypeDeviceListUpdateDelegate.INSTANCE.Lower(@delegate), ref _status)
+)) {}
+
     ~InternalDiscovery() {
         Destroy();
     }
@@ -540,6 +549,1407 @@ class FfiConverterTypeInternalDiscovery: FfiConverter<InternalDiscovery, IntPtr>
     public override void Write(InternalDiscovery value, BigEndianStream stream)
     {
         stream.WriteLong(Lower(value).ToInt64());
+    }
+}
+
+
+
+/// <summary>
+/// A buffer owned by the native allocator. Whoever receives one owns it and frees it through Free.
+/// </summary>
+[StructLayout(LayoutKind.Sequential)]
+internal struct RustBuffer {
+    public ulong capacity;
+    public ulong len;
+    public IntPtr data;
+
+    /// <summary>
+    /// The native side returns the buffer with len equal to size; Lower sets len to what it wrote.
+    /// </summary>
+    public static RustBuffer Alloc(int size) {
+        return _UniffiHelpers.RustCall((ref UniffiRustCallStatus status) => {
+            return _UniFFILib.ffi_intershare_sdk_rustbuffer_alloc(Convert.ToUInt64(size), ref status);
+        });
+    }
+
+    public static void Free(RustBuffer buffer) {
+        _UniffiHelpers.RustCall((ref UniffiRustCallStatus status) => {
+            _UniFFILib.ffi_intershare_sdk_rustbuffer_free(buffer, ref status);
+        });
+    }
+
+    public BigEndianStream AsStream() {
+        unsafe {
+            return new BigEndianStream(new UnmanagedMemoryStream((byte*)data.ToPointer(), Convert.ToInt64(len)));
+        }
+    }
+
+    public BigEndianStream AsWriteableStream() {
+        unsafe {
+            return new BigEndianStream(new UnmanagedMemoryStream((byte*)data.ToPointer(), Convert.ToInt64(capacity), Convert.ToInt64(capacity), FileAccess.Write));
+        }
+    }
+}
+
+[StructLayout(LayoutKind.Sequential)]
+internal struct ForeignBytes {
+    public int length;
+    public IntPtr data;
+}
+
+/// <summary>
+/// code 0 is success; 1 an error of the declared type, serialized in error_buf; 2 an unexpected
+/// error, a message string in error_buf.
+/// </summary>
+[StructLayout(LayoutKind.Sequential)]
+internal struct UniffiRustCallStatus {
+    public sbyte code;
+    public RustBuffer error_buf;
+}
+
+/// <summary>
+/// Reads and writes the big-endian wire format of the converters.
+/// </summary>
+internal class BigEndianStream {
+    Stream stream;
+
+    public BigEndianStream(Stream stream) {
+        this.stream = stream;
+    }
+
+    public long Position {
+        get => stream.Position;
+    }
+
+    public byte[] ReadBytes(int length) {
+        var bytes = new byte[length];
+        if (stream.Read(bytes, 0, length) != length) {
+            throw new InternalException($"buffer underflow: {length} bytes wanted");
+        }
+        return bytes;
+    }
+
+    public byte ReadByte() => ReadBytes(1)[0];
+    public int ReadInt() => System.Buffers.Binary.BinaryPrimitives.ReadInt32BigEndian(ReadBytes(4));
+    public uint ReadUInt() => System.Buffers.Binary.BinaryPrimitives.ReadUInt32BigEndian(ReadBytes(4));
+    public long ReadLong() => System.Buffers.Binary.BinaryPrimitives.ReadInt64BigEndian(ReadBytes(8));
+    public ulong ReadULong() => System.Buffers.Binary.BinaryPrimitives.ReadUInt64BigEndian(ReadBytes(8));
+    public double ReadDouble() => BitConverter.Int64BitsToDouble(ReadLong());
+
+    public void WriteBytes(byte[] value) => stream.Write(value, 0, value.Length);
+    public void WriteByte(byte value) => stream.WriteByte(value);
+
+    public void WriteInt(int value) {
+        var bytes = new byte[4];
+        System.Buffers.Binary.BinaryPrimitives.WriteInt32BigEndian(bytes, value);
+        WriteBytes(bytes);
+    }
+
+    public void WriteUInt(uint value) => WriteInt((int)value);
+
+    public void WriteLong(long value) {
+        var bytes = new byte[8];
+        System.Buffers.Binary.BinaryPrimitives.WriteInt64BigEndian(bytes, value);
+        WriteBytes(bytes);
+    }
+
+    public void WriteULong(ulong value) => WriteLong((long)value);
+    public void WriteDouble(double value) => WriteLong(BitConverter.DoubleToInt64Bits(value));
+}
+
+internal abstract class FfiConverter<CsType, FfiType> {
+    public abstract CsType Lift(FfiType value);
+    public abstract FfiType Lower(CsType value);
+    public abstract CsType Read(BigEndianStream stream);
+    public abstract int AllocationSize(CsType value);
+    public abstract void Write(CsType value, BigEndianStream stream);
+}
+
+/// <summary>
+/// Base of the converters whose values cross as a serialized buffer. Lift frees the buffer it
+/// reads; Lower hands a new buffer to the native side, which then owns it.
+/// </summary>
+internal abstract class FfiConverterRustBuffer<CsType>: FfiConverter<CsType, RustBuffer> {
+    public override CsType Lift(RustBuffer value) {
+        try {
+            return Read(value.AsStream());
+        } finally {
+            RustBuffer.Free(value);
+        }
+    }
+
+    public override RustBuffer Lower(CsType value) {
+        var rbuf = RustBuffer.Alloc(AllocationSize(value));
+        try {
+            var stream = rbuf.AsWriteableStream();
+            Write(value, stream);
+            rbuf.len = Convert.ToUInt64(stream.Position);
+            return rbuf;
+        } catch {
+            RustBuffer.Free(rbuf);
+            throw;
+        }
+    }
+}
+
+internal interface CallStatusErrorHandler<E> where E: Exception {
+    E Lift(RustBuffer error_buf);
+}
+
+public class UniffiException: Exception {
+    public UniffiException(): base() {}
+    public UniffiException(string message): base(message) {}
+}
+
+public class InternalException: UniffiException {
+    public InternalException(string message): base(message) {}
+}
+
+public class UniffiContractVersionException: UniffiException {
+    public UniffiContractVersionException(string message): base(message) {}
+}
+
+public class UniffiContractChecksumException: UniffiException {
+    public UniffiContractChecksumException(string message): base(message) {}
+}
+
+internal static class _UniffiHelpers {
+    public delegate void RustCallAction(ref UniffiRustCallStatus status);
+    public delegate U RustCallFunc<out U>(ref UniffiRustCallStatus status);
+
+    /// <summary>
+    /// Turns the call status into the declared error (code 1, lifted by errorHandler) or an
+    /// InternalException with the native message (code 2, or code 1 where no error is declared).
+    /// </summary>
+    public static U RustCallWithError<U, E>(CallStatusErrorHandler<E>? errorHandler, RustCallFunc<U> callback)
+        where E: UniffiException
+    {
+        var status = new UniffiRustCallStatus();
+        var returnValue = callback(ref status);
+        if (status.code == 0) {
+            return returnValue;
+        }
+        if (status.code == 1 && errorHandler != null) {
+            throw errorHandler.Lift(status.error_buf);
+        }
+        if (status.code == 2 && status.error_buf.len > 0) {
+            throw new InternalException(FfiConverterString.INSTANCE.Lift(status.error_buf));
+        }
+        throw new InternalException($"native call failed with status {status.code}");
+    }
+
+    public static void RustCallWithError<E>(CallStatusErrorHandler<E>? errorHandler, RustCallAction callback)
+        where E: UniffiException
+    {
+        RustCallWithError(errorHandler, (ref UniffiRustCallStatus status) => {
+            callback(ref status);
+            return 0;
+        });
+    }
+
+    public static U RustCall<U>(RustCallFunc<U> callback) {
+        return RustCallWithError<U, UniffiException>(null, callback);
+    }
+
+    public static void RustCall(RustCallAction callback) {
+        RustCallWithError<UniffiException>(null, callback);
+    }
+
+    /// <summary>
+    /// Reports an exception of a callback back to native code as an unexpected error.
+    /// </summary>
+    public static void ReportCallbackError(ref UniffiRustCallStatus status, Exception e) {
+        status.code = 2;
+        status.error_buf = FfiConverterString.INSTANCE.Lower(e.Message);
+    }
+}
+
+/// <summary>
+/// Drives the native futures that the async entry points return: poll until the continuation
+/// reports 0 (ready), then complete, then free.
+/// </summary>
+internal static class _UniFFIAsync {
+    internal delegate F CompleteFunc<F>(IntPtr handle, ref UniffiRustCallStatus status);
+    internal delegate void CompleteAction(IntPtr handle, ref UniffiRustCallStatus status);
+
+    static _UniFFILib.UniffiRustFutureContinuationCallback continuation = Continue;
+    static IntPtr continuationPointer = Marshal.GetFunctionPointerForDelegate(continuation);
+
+    /// <summary>
+    /// data is the GCHandle of the TaskCompletionSource that the poll is waiting on.
+    /// </summary>
+    static void Continue(ulong data, sbyte pollResult) {
+        var handle = GCHandle.FromIntPtr(new IntPtr((long)data));
+        var completion = (TaskCompletionSource<sbyte>)handle.Target!;
+        handle.Free();
+        completion.SetResult(pollResult);
+    }
+
+    static async Task PollUntilReady(IntPtr future, Action<IntPtr, IntPtr, IntPtr> pollFunc) {
+        sbyte pollResult;
+        do {
+            var completion = new TaskCompletionSource<sbyte>(TaskCreationOptions.RunContinuationsAsynchronously);
+            pollFunc(future, continuationPointer, GCHandle.ToIntPtr(GCHandle.Alloc(completion)));
+            pollResult = await completion.Task;
+        } while (pollResult != 0);
+    }
+
+    public static async Task<T> RustCallAsync<T, F, E>(IntPtr future, Action<IntPtr, IntPtr, IntPtr> pollFunc, CompleteFunc<F> completeFunc, Action<IntPtr> freeFunc, Func<F, T> liftFunc, CallStatusErrorHandler<E>? errorHandler)
+        where E: UniffiException
+    {
+        try {
+            await PollUntilReady(future, pollFunc);
+            return liftFunc(_UniffiHelpers.RustCallWithError(errorHandler, (ref UniffiRustCallStatus status) => completeFunc(future, ref status)));
+        } finally {
+            freeFunc(future);
+        }
+    }
+
+    public static async Task RustCallAsync<E>(IntPtr future, Action<IntPtr, IntPtr, IntPtr> pollFunc, CompleteAction completeFunc, Action<IntPtr> freeFunc, CallStatusErrorHandler<E>? errorHandler)
+        where E: UniffiException
+    {
+        try {
+            await PollUntilReady(future, pollFunc);
+            _UniffiHelpers.RustCallWithError(errorHandler, (ref UniffiRustCallStatus status) => completeFunc(future, ref status));
+        } finally {
+            freeFunc(future);
+        }
+    }
+}
+
+class FfiConverterInt32: FfiConverter<int, int> {
+    public static FfiConverterInt32 INSTANCE = new FfiConverterInt32();
+
+    public override int Lift(int value) => value;
+    public override int Lower(int value) => value;
+    public override int Read(BigEndianStream stream) => stream.ReadInt();
+    public override int AllocationSize(int value) => 4;
+    public override void Write(int value, BigEndianStream stream) => stream.WriteInt(value);
+}
+
+class FfiConverterUInt32: FfiConverter<uint, uint> {
+    public static FfiConverterUInt32 INSTANCE = new FfiConverterUInt32();
+
+    public override uint Lift(uint value) => value;
+    public override uint Lower(uint value) => value;
+    public override uint Read(BigEndianStream stream) => stream.ReadUInt();
+    public override int AllocationSize(uint value) => 4;
+    public override void Write(uint value, BigEndianStream stream) => stream.WriteUInt(value);
+}
+
+class FfiConverterUInt64: FfiConverter<ulong, ulong> {
+    public static FfiConverterUInt64 INSTANCE = new FfiConverterUInt64();
+
+    public override ulong Lift(ulong value) => value;
+    public override ulong Lower(ulong value) => value;
+    public override ulong Read(BigEndianStream stream) => stream.ReadULong();
+    public override int AllocationSize(ulong value) => 8;
+    public override void Write(ulong value, BigEndianStream stream) => stream.WriteULong(value);
+}
+
+class FfiConverterDouble: FfiConverter<double, double> {
+    public static FfiConverterDouble INSTANCE = new FfiConverterDouble();
+
+    public override double Lift(double value) => value;
+    public override double Lower(double value) => value;
+    public override double Read(BigEndianStream stream) => stream.ReadDouble();
+    public override int AllocationSize(double value) => 8;
+    public override void Write(double value, BigEndianStream stream) => stream.WriteDouble(value);
+}
+
+/// <summary>
+/// Booleans cross as one signed byte: 0 is false, anything else true.
+/// </summary>
+class FfiConverterBoolean: FfiConverter<bool, sbyte> {
+    public static FfiConverterBoolean INSTANCE = new FfiConverterBoolean();
+
+    public override bool Lift(sbyte value) => value != 0;
+    public override sbyte Lower(bool value) => value ? (sbyte)1 : (sbyte)0;
+    public override bool Read(BigEndianStream stream) => Lift((sbyte)stream.ReadByte());
+    public override int AllocationSize(bool value) => 1;
+    public override void Write(bool value, BigEndianStream stream) => stream.WriteByte((byte)Lower(value));
+}
+
+/// <summary>
+/// Unlike a string, a byte array keeps its i32 count even when lifted or lowered on its own.
+/// </summary>
+class FfiConverterByteArray: FfiConverterRustBuffer<byte[]> {
+    public static FfiConverterByteArray INSTANCE = new FfiConverterByteArray();
+
+    public override byte[] Read(BigEndianStream stream) => stream.ReadBytes(stream.ReadInt());
+    public override int AllocationSize(byte[] value) => 4 + value.Length;
+
+    public override void Write(byte[] value, BigEndianStream stream) {
+        stream.WriteInt(value.Length);
+        stream.WriteBytes(value);
+    }
+}
+
+/// <summary>
+/// An optional value: one byte, 0 for none or 1 for some, then the value.
+/// </summary>
+class FfiConverterOptional<T, F>: FfiConverterRustBuffer<T?> where T: class {
+    FfiConverter<T, F> inner;
+
+    public FfiConverterOptional(FfiConverter<T, F> inner) {
+        this.inner = inner;
+    }
+
+    public override T? Read(BigEndianStream stream) {
+        if (stream.ReadByte() == 0) {
+            return null;
+        }
+        return inner.Read(stream);
+    }
+
+    public override int AllocationSize(T? value) => value == null ? 1 : 1 + inner.AllocationSize(value);
+
+    public override void Write(T? value, BigEndianStream stream) {
+        if (value == null) {
+            stream.WriteByte(0);
+        } else {
+            stream.WriteByte(1);
+            inner.Write(value, stream);
+        }
+    }
+}
+
+/// <summary>
+/// A sequence: its i32 count, then the items.
+/// </summary>
+class FfiConverterSequence<T, F>: FfiConverterRustBuffer<List<T>> {
+    FfiConverter<T, F> inner;
+
+    public FfiConverterSequence(FfiConverter<T, F> inner) {
+        this.inner = inner;
+    }
+
+    public override List<T> Read(BigEndianStream stream) {
+        var length = stream.ReadInt();
+        var result = new List<T>(length);
+        for (int i = 0; i < length; i++) {
+            result.Add(inner.Read(stream));
+        }
+        return result;
+    }
+
+    public override int AllocationSize(List<T> value) {
+        var size = 4;
+        foreach (var item in value) {
+            size += inner.AllocationSize(item);
+        }
+        return size;
+    }
+
+    public override void Write(List<T> value, BigEndianStream stream) {
+        stream.WriteInt(value.Count);
+        value.ForEach(item => inner.Write(item, stream));
+    }
+}
+
+class FfiConverterOptionalUInt32: FfiConverterRustBuffer<uint?> {
+    public static FfiConverterOptionalUInt32 INSTANCE = new FfiConverterOptionalUInt32();
+
+    public override uint? Read(BigEndianStream stream) {
+        if (stream.ReadByte() == 0) {
+            return null;
+        }
+        return FfiConverterUInt32.INSTANCE.Read(stream);
+    }
+
+    public override int AllocationSize(uint? value) => value == null ? 1 : 5;
+
+    public override void Write(uint? value, BigEndianStream stream) {
+        if (value == null) {
+            stream.WriteByte(0);
+        } else {
+            stream.WriteByte(1);
+            FfiConverterUInt32.INSTANCE.Write(value.Value, stream);
+        }
+    }
+}
+
+class FfiConverterOptionalString: FfiConverterOptional<string, RustBuffer> {
+    public static FfiConverterOptionalString INSTANCE = new FfiConverterOptionalString();
+    FfiConverterOptionalString(): base(FfiConverterString.INSTANCE) {}
+}
+
+class FfiConverterOptionalByteArray: FfiConverterOptional<byte[], RustBuffer> {
+    public static FfiConverterOptionalByteArray INSTANCE = new FfiConverterOptionalByteArray();
+    FfiConverterOptionalByteArray(): base(FfiConverterByteArray.INSTANCE) {}
+}
+
+class FfiConverterSequenceString: FfiConverterSequence<string, RustBuffer> {
+    public static FfiConverterSequenceString INSTANCE = new FfiConverterSequenceString();
+    FfiConverterSequenceString(): base(FfiConverterString.INSTANCE) {}
+}
+
+class FfiConverterOptionalSequenceString: FfiConverterOptional<List<string>, RustBuffer> {
+    public static FfiConverterOptionalSequenceString INSTANCE = new FfiConverterOptionalSequenceString();
+    FfiConverterOptionalSequenceString(): base(FfiConverterSequenceString.INSTANCE) {}
+}
+
+class FfiConverterSequenceTypeDevice: FfiConverterSequence<Device, RustBuffer> {
+    public static FfiConverterSequenceTypeDevice INSTANCE = new FfiConverterSequenceTypeDevice();
+    FfiConverterSequenceTypeDevice(): base(FfiConverterTypeDevice.INSTANCE) {}
+}
+
+class FfiConverterOptionalTypeClipboardTransferIntent: FfiConverterOptional<ClipboardTransferIntent, RustBuffer> {
+    public static FfiConverterOptionalTypeClipboardTransferIntent INSTANCE = new FfiConverterOptionalTypeClipboardTransferIntent();
+    FfiConverterOptionalTypeClipboardTransferIntent(): base(FfiConverterTypeClipboardTransferIntent.INSTANCE) {}
+}
+
+class FfiConverterOptionalTypeFileTransferIntent: FfiConverterOptional<FileTransferIntent, RustBuffer> {
+    public static FfiConverterOptionalTypeFileTransferIntent INSTANCE = new FfiConverterOptionalTypeFileTransferIntent();
+    FfiConverterOptionalTypeFileTransferIntent(): base(FfiConverterTypeFileTransferIntent.INSTANCE) {}
+}
+
+class FfiConverterOptionalTypeDeviceListUpdateDelegate: FfiConverterOptional<DeviceListUpdateDelegate, ulong> {
+    public static FfiConverterOptionalTypeDeviceListUpdateDelegate INSTANCE = new FfiConverterOptionalTypeDeviceListUpdateDelegate();
+    FfiConverterOptionalTypeDeviceListUpdateDelegate(): base(FfiConverterTypeDeviceListUpdateDelegate.INSTANCE) {}
+}
+
+class FfiConverterOptionalTypeNearbyConnectionDelegate: FfiConverterOptional<NearbyConnectionDelegate, ulong> {
+    public static FfiConverterOptionalTypeNearbyConnectionDelegate INSTANCE = new FfiConverterOptionalTypeNearbyConnectionDelegate();
+    FfiConverterOptionalTypeNearbyConnectionDelegate(): base(FfiConverterTypeNearbyConnectionDelegate.INSTANCE) {}
+}
+
+class FfiConverterOptionalTypeSendProgressDelegate: FfiConverterOptional<SendProgressDelegate, ulong> {
+    public static FfiConverterOptionalTypeSendProgressDelegate INSTANCE = new FfiConverterOptionalTypeSendProgressDelegate();
+    FfiConverterOptionalTypeSendProgressDelegate(): base(FfiConverterTypeSendProgressDelegate.INSTANCE) {}
+}
+
+class FfiConverterOptionalTypeShareProgressDelegate: FfiConverterOptional<ShareProgressDelegate, ulong> {
+    public static FfiConverterOptionalTypeShareProgressDelegate INSTANCE = new FfiConverterOptionalTypeShareProgressDelegate();
+    FfiConverterOptionalTypeShareProgressDelegate(): base(FfiConverterTypeShareProgressDelegate.INSTANCE) {}
+}
+
+public enum ConnectionIntentType: int {
+    FileTransfer,
+    Clipboard
+}
+
+public enum ConnectionMedium: int {
+    Ble,
+    WiFi
+}
+
+/// <summary>
+/// How another device's protocol version compares with this library's.
+/// </summary>
+public enum VersionCompatibility: int {
+    Compatible,
+    OutdatedVersion,
+    IncompatibleNewVersion
+}
+
+public record SendProgressState {
+    public record Unknown: SendProgressState {}
+    public record Connecting: SendProgressState {}
+    public record Requesting: SendProgressState {}
+    public record ConnectionMediumUpdate(ConnectionMedium medium): SendProgressState {}
+    public record Transferring(double progress): SendProgressState {}
+    public record Cancelled: SendProgressState {}
+    public record Finished: SendProgressState {}
+    public record Declined: SendProgressState {}
+
+    private SendProgressState() {}
+}
+
+public record ShareProgressState {
+    public record Unknown: ShareProgressState {}
+    public record Compressing(double progress): ShareProgressState {}
+    public record Finished: ShareProgressState {}
+    public record Error: ShareProgressState {}
+
+    private ShareProgressState() {}
+}
+
+public record ReceiveProgressState {
+    public record Unknown: ReceiveProgressState {}
+    public record Handshake: ReceiveProgressState {}
+    public record Receiving(double progress): ReceiveProgressState {}
+    public record Extracting: ReceiveProgressState {}
+    public record Cancelled: ReceiveProgressState {}
+    public record Finished: ReceiveProgressState {}
+
+    private ReceiveProgressState() {}
+}
+
+/// <summary>
+/// Gives native code a handle for a C# callback object and finds the object again by it. The
+/// handle stays valid until native code calls the free entry of its table.
+/// </summary>
+class FfiConverterCallbackInterface<CallbackInterface>: FfiConverter<CallbackInterface, ulong> where CallbackInterface: class {
+    Dictionary<ulong, CallbackInterface> handleMap = new Dictionary<ulong, CallbackInterface>();
+    ulong lastHandle = 0;
+
+    public override CallbackInterface Lift(ulong handle) {
+        lock (handleMap) {
+            if (!handleMap.TryGetValue(handle, out var value)) {
+                throw new InternalException($"no callback object for handle {handle}");
+            }
+            return value;
+        }
+    }
+
+    public override ulong Lower(CallbackInterface value) {
+        lock (handleMap) {
+            lastHandle += 1;
+            handleMap[lastHandle] = value;
+            return lastHandle;
+        }
+    }
+
+    public void Drop(ulong handle) {
+        lock (handleMap) {
+            handleMap.Remove(handle);
+        }
+    }
+
+    public override CallbackInterface Read(BigEndianStream stream) => Lift((ulong)stream.ReadLong());
+    public override int AllocationSize(CallbackInterface value) => 8;
+    public override void Write(CallbackInterface value, BigEndianStream stream) => stream.WriteLong((long)Lower(value));
+}
+
+public interface BleDiscoveryImplementationDelegate {
+    void StartScanning();
+    void StopScanning();
+}
+
+class FfiConverterTypeBleDiscoveryImplementationDelegate: FfiConverterCallbackInterface<BleDiscoveryImplementationDelegate> {
+    public static FfiConverterTypeBleDiscoveryImplementationDelegate INSTANCE = new FfiConverterTypeBleDiscoveryImplementationDelegate();
+}
+
+class UniffiCallbackInterfaceBleDiscoveryImplementationDelegate {
+    static void StartScanning(ulong uniffiHandle, IntPtr uniffiOutReturn, ref UniffiRustCallStatus _uniffi_out_err) {
+        try {
+            FfiConverterTypeBleDiscoveryImplementationDelegate.INSTANCE.Lift(uniffiHandle).StartScanning();
+        } catch (Exception e) {
+            _UniffiHelpers.ReportCallbackError(ref _uniffi_out_err, e);
+        }
+    }
+
+    static void StopScanning(ulong uniffiHandle, IntPtr uniffiOutReturn, ref UniffiRustCallStatus _uniffi_out_err) {
+        try {
+            FfiConverterTypeBleDiscoveryImplementationDelegate.INSTANCE.Lift(uniffiHandle).StopScanning();
+        } catch (Exception e) {
+            _UniffiHelpers.ReportCallbackError(ref _uniffi_out_err, e);
+        }
+    }
+
+    // Kept in static fields so that the function pointers in the table stay valid.
+    static _UniFFILib.UniffiCallbackInterfaceBleDiscoveryImplementationDelegateMethod0 _startScanning = StartScanning;
+    static _UniFFILib.UniffiCallbackInterfaceBleDiscoveryImplementationDelegateMethod1 _stopScanning = StopScanning;
+    static _UniFFILib.UniffiCallbackInterfaceFree _uniffiFree = FfiConverterTypeBleDiscoveryImplementationDelegate.INSTANCE.Drop;
+
+    public static void Register() {
+        var vtable = new _UniFFILib.UniffiVTableCallbackInterfaceBleDiscoveryImplementationDelegate {
+            startScanning = Marshal.GetFunctionPointerForDelegate(_startScanning),
+            stopScanning = Marshal.GetFunctionPointerForDelegate(_stopScanning),
+            uniffiFree = Marshal.GetFunctionPointerForDelegate(_uniffiFree),
+        };
+        _UniFFILib.uniffi_intershare_sdk_fn_init_callback_vtable_blediscoveryimplementationdelegate(ref vtable);
+    }
+}
+public interface BleServerImplementationDelegate {
+    void StartServer();
+    void StopServer();
+}
+
+class FfiConverterTypeBleServerImplementationDelegate: FfiConverterCallbackInterface<BleServerImplementationDelegate> {
+    public static FfiConverterTypeBleServerImplementationDelegate INSTANCE = new FfiConverterTypeBleServerImplementationDelegate();
+}
+
+class UniffiCallbackInterfaceBleServerImplementationDelegate {
+    static void StartServer(ulong uniffiHandle, IntPtr uniffiOutReturn, ref UniffiRustCallStatus _uniffi_out_err) {
+        try {
+            FfiConverterTypeBleServerImplementationDelegate.INSTANCE.Lift(uniffiHandle).StartServer();
+        } catch (Exception e) {
+            _UniffiHelpers.ReportCallbackError(ref _uniffi_out_err, e);
+        }
+    }
+
+    static void StopServer(ulong uniffiHandle, IntPtr uniffiOutReturn, ref UniffiRustCallStatus _uniffi_out_err) {
+        try {
+            FfiConverterTypeBleServerImplementationDelegate.INSTANCE.Lift(uniffiHandle).StopServer();
+        } catch (Exception e) {
+            _UniffiHelpers.ReportCallbackError(ref _uniffi_out_err, e);
+        }
+    }
+
+    // Kept in static fields so that the function pointers in the table stay valid.
+    static _UniFFILib.UniffiCallbackInterfaceBleServerImplementationDelegateMethod0 _startServer = StartServer;
+    static _UniFFILib.UniffiCallbackInterfaceBleServerImplementationDelegateMethod1 _stopServer = StopServer;
+    static _UniFFILib.UniffiCallbackInterfaceFree _uniffiFree = FfiConverterTypeBleServerImplementationDelegate.INSTANCE.Drop;
+
+    public static void Register() {
+        var vtable = new _UniFFILib.UniffiVTableCallbackInterfaceBleServerImplementationDelegate {
+            startServer = Marshal.GetFunctionPointerForDelegate(_startServer),
+            stopServer = Marshal.GetFunctionPointerForDelegate(_stopServer),
+            uniffiFree = Marshal.GetFunctionPointerForDelegate(_uniffiFree),
+        };
+        _UniFFILib.uniffi_intershare_sdk_fn_init_callback_vtable_bleserverimplementationdelegate(ref vtable);
+    }
+}
+public interface DeviceListUpdateDelegate {
+    void DeviceAdded(Device value);
+    void DeviceRemoved(string deviceId);
+}
+
+class FfiConverterTypeDeviceListUpdateDelegate: FfiConverterCallbackInterface<DeviceListUpdateDelegate> {
+    public static FfiConverterTypeDeviceListUpdateDelegate INSTANCE = new FfiConverterTypeDeviceListUpdateDelegate();
+}
+
+class UniffiCallbackInterfaceDeviceListUpdateDelegate {
+    static void DeviceAdded(ulong uniffiHandle, RustBuffer value, IntPtr uniffiOutReturn, ref UniffiRustCallStatus _uniffi_out_err) {
+        try {
+            FfiConverterTypeDeviceListUpdateDelegate.INSTANCE.Lift(uniffiHandle).DeviceAdded(FfiConverterTypeDevice.INSTANCE.Lift(value));
+        } catch (Exception e) {
+            _UniffiHelpers.ReportCallbackError(ref _uniffi_out_err, e);
+        }
+    }
+
+    static void DeviceRemoved(ulong uniffiHandle, RustBuffer deviceId, IntPtr uniffiOutReturn, ref UniffiRustCallStatus _uniffi_out_err) {
+        try {
+            FfiConverterTypeDeviceListUpdateDelegate.INSTANCE.Lift(uniffiHandle).DeviceRemoved(FfiConverterString.INSTANCE.Lift(deviceId));
+        } catch (Exception e) {
+            _UniffiHelpers.ReportCallbackError(ref _uniffi_out_err, e);
+        }
+    }
+
+    // Kept in static fields so that the function pointers in the table stay valid.
+    static _UniFFILib.UniffiCallbackInterfaceDeviceListUpdateDelegateMethod0 _deviceAdded = DeviceAdded;
+    static _UniFFILib.UniffiCallbackInterfaceDeviceListUpdateDelegateMethod1 _deviceRemoved = DeviceRemoved;
+    static _UniFFILib.UniffiCallbackInterfaceFree _uniffiFree = FfiConverterTypeDeviceListUpdateDelegate.INSTANCE.Drop;
+
+    public static void Register() {
+        var vtable = new _UniFFILib.UniffiVTableCallbackInterfaceDeviceListUpdateDelegate {
+            deviceAdded = Marshal.GetFunctionPointerForDelegate(_deviceAdded),
+            deviceRemoved = Marshal.GetFunctionPointerForDelegate(_deviceRemoved),
+            uniffiFree = Marshal.GetFunctionPointerForDelegate(_uniffiFree),
+        };
+        _UniFFILib.uniffi_intershare_sdk_fn_init_callback_vtable_devicelistupdatedelegate(ref vtable);
+    }
+}
+public interface L2CapDelegate {
+    void OpenL2capConnection(string connectionId, string peripheralUuid, uint psm);
+}
+
+class FfiConverterTypeL2CapDelegate: FfiConverterCallbackInterface<L2CapDelegate> {
+    public static FfiConverterTypeL2CapDelegate INSTANCE = new FfiConverterTypeL2CapDelegate();
+}
+
+class UniffiCallbackInterfaceL2CapDelegate {
+    static void OpenL2capConnection(ulong uniffiHandle, RustBuffer connectionId, RustBuffer peripheralUuid, uint psm, IntPtr uniffiOutReturn, ref UniffiRustCallStatus _uniffi_out_err) {
+        try {
+            FfiConverterTypeL2CapDelegate.INSTANCE.Lift(uniffiHandle).OpenL2capConnection(FfiConverterString.INSTANCE.Lift(connectionId), FfiConverterString.INSTANCE.Lift(peripheralUuid), FfiConverterUInt32.INSTANCE.Lift(psm));
+        } catch (Exception e) {
+            _UniffiHelpers.ReportCallbackError(ref _uniffi_out_err, e);
+        }
+    }
+
+    // Kept in static fields so that the function pointers in the table stay valid.
+    static _UniFFILib.UniffiCallbackInterfaceL2CapDelegateMethod0 _openL2capConnection = OpenL2capConnection;
+    static _UniFFILib.UniffiCallbackInterfaceFree _uniffiFree = FfiConverterTypeL2CapDelegate.INSTANCE.Drop;
+
+    public static void Register() {
+        var vtable = new _UniFFILib.UniffiVTableCallbackInterfaceL2CapDelegate {
+            openL2capConnection = Marshal.GetFunctionPointerForDelegate(_openL2capConnection),
+            uniffiFree = Marshal.GetFunctionPointerForDelegate(_uniffiFree),
+        };
+        _UniFFILib.uniffi_intershare_sdk_fn_init_callback_vtable_l2capdelegate(ref vtable);
+    }
+}
+public interface NativeStreamDelegate {
+    byte[] Read(ulong bufferLength);
+    ulong Write(byte[] data);
+    void Flush();
+    void Disconnect();
+}
+
+class FfiConverterTypeNativeStreamDelegate: FfiConverterCallbackInterface<NativeStreamDelegate> {
+    public static FfiConverterTypeNativeStreamDelegate INSTANCE = new FfiConverterTypeNativeStreamDelegate();
+}
+
+class UniffiCallbackInterfaceNativeStreamDelegate {
+    static void Read(ulong uniffiHandle, ulong bufferLength, ref RustBuffer uniffiOutReturn, ref UniffiRustCallStatus _uniffi_out_err) {
+        try {
+            uniffiOutReturn = FfiConverterByteArray.INSTANCE.Lower(FfiConverterTypeNativeStreamDelegate.INSTANCE.Lift(uniffiHandle).Read(FfiConverterUInt64.INSTANCE.Lift(bufferLength)));
+        } catch (Exception e) {
+            _UniffiHelpers.ReportCallbackError(ref _uniffi_out_err, e);
+        }
+    }
+
+    static void Write(ulong uniffiHandle, RustBuffer data, ref ulong uniffiOutReturn, ref UniffiRustCallStatus _uniffi_out_err) {
+        try {
+            uniffiOutReturn = FfiConverterUInt64.INSTANCE.Lower(FfiConverterTypeNativeStreamDelegate.INSTANCE.Lift(uniffiHandle).Write(FfiConverterByteArray.INSTANCE.Lift(data)));
+        } catch (Exception e) {
+            _UniffiHelpers.ReportCallbackError(ref _uniffi_out_err, e);
+        }
+    }
+
+    static void Flush(ulong uniffiHandle, IntPtr uniffiOutReturn, ref UniffiRustCallStatus _uniffi_out_err) {
+        try {
+            FfiConverterTypeNativeStreamDelegate.INSTANCE.Lift(uniffiHandle).Flush();
+        } catch (Exception e) {
+            _UniffiHelpers.ReportCallbackError(ref _uniffi_out_err, e);
+        }
+    }
+
+    static void Disconnect(ulong uniffiHandle, IntPtr uniffiOutReturn, ref UniffiRustCallStatus _uniffi_out_err) {
+        try {
+            FfiConverterTypeNativeStreamDelegate.INSTANCE.Lift(uniffiHandle).Disconnect();
+        } catch (Exception e) {
+            _UniffiHelpers.ReportCallbackError(ref _uniffi_out_err, e);
+        }
+    }
+
+    // Kept in static fields so that the function pointers in the table stay valid.
+    static _UniFFILib.UniffiCallbackInterfaceNativeStreamDelegateMethod0 _read = Read;
+    static _UniFFILib.UniffiCallbackInterfaceNativeStreamDelegateMethod1 _write = Write;
+    static _UniFFILib.UniffiCallbackInterfaceNativeStreamDelegateMethod2 _flush = Flush;
+    static _UniFFILib.UniffiCallbackInterfaceNativeStreamDelegateMethod3 _disconnect = Disconnect;
+    static _UniFFILib.UniffiCallbackInterfaceFree _uniffiFree = FfiConverterTypeNativeStreamDelegate.INSTANCE.Drop;
+
+    public static void Register() {
+        var vtable = new _UniFFILib.UniffiVTableCallbackInterfaceNativeStreamDelegate {
+            read = Marshal.GetFunctionPointerForDelegate(_read),
+            write = Marshal.GetFunctionPointerForDelegate(_write),
+            flush = Marshal.GetFunctionPointerForDelegate(_flush),
+            disconnect = Marshal.GetFunctionPointerForDelegate(_disconnect),
+            uniffiFree = Marshal.GetFunctionPointerForDelegate(_uniffiFree),
+        };
+        _UniFFILib.uniffi_intershare_sdk_fn_init_callback_vtable_nativestreamdelegate(ref vtable);
+    }
+}
+public interface NearbyConnectionDelegate {
+    void ReceivedConnectionRequest(ConnectionRequest request);
+}
+
+class FfiConverterTypeNearbyConnectionDelegate: FfiConverterCallbackInterface<NearbyConnectionDelegate> {
+    public static FfiConverterTypeNearbyConnectionDelegate INSTANCE = new FfiConverterTypeNearbyConnectionDelegate();
+}
+
+class UniffiCallbackInterfaceNearbyConnectionDelegate {
+    static void ReceivedConnectionRequest(ulong uniffiHandle, IntPtr request, IntPtr uniffiOutReturn, ref UniffiRustCallStatus _uniffi_out_err) {
+        try {
+            FfiConverterTypeNearbyConnectionDelegate.INSTANCE.Lift(uniffiHandle).ReceivedConnectionRequest(FfiConverterTypeConnectionRequest.INSTANCE.Lift(request));
+        } catch (Exception e) {
+            _UniffiHelpers.ReportCallbackError(ref _uniffi_out_err, e);
+        }
+    }
+
+    // Kept in static fields so that the function pointers in the table stay valid.
+    static _UniFFILib.UniffiCallbackInterfaceNearbyConnectionDelegateMethod0 _receivedConnectionRequest = ReceivedConnectionRequest;
+    static _UniFFILib.UniffiCallbackInterfaceFree _uniffiFree = FfiConverterTypeNearbyConnectionDelegate.INSTANCE.Drop;
+
+    public static void Register() {
+        var vtable = new _UniFFILib.UniffiVTableCallbackInterfaceNearbyConnectionDelegate {
+            receivedConnectionRequest = Marshal.GetFunctionPointerForDelegate(_receivedConnectionRequest),
+            uniffiFree = Marshal.GetFunctionPointerForDelegate(_uniffiFree),
+        };
+        _UniFFILib.uniffi_intershare_sdk_fn_init_callback_vtable_nearbyconnectiondelegate(ref vtable);
+    }
+}
+public interface NearbyInstantReceiveDelegate {
+    bool RequestedInstantFileReceive(Device device, string requestId);
+}
+
+class FfiConverterTypeNearbyInstantReceiveDelegate: FfiConverterCallbackInterface<NearbyInstantReceiveDelegate> {
+    public static FfiConverterTypeNearbyInstantReceiveDelegate INSTANCE = new FfiConverterTypeNearbyInstantReceiveDelegate();
+}
+
+class UniffiCallbackInterfaceNearbyInstantReceiveDelegate {
+    static void RequestedInstantFileReceive(ulong uniffiHandle, RustBuffer device, RustBuffer requestId, ref sbyte uniffiOutReturn, ref UniffiRustCallStatus _uniffi_out_err) {
+        try {
+            uniffiOutReturn = FfiConverterBoolean.INSTANCE.Lower(FfiConverterTypeNearbyInstantReceiveDelegate.INSTANCE.Lift(uniffiHandle).RequestedInstantFileReceive(FfiConverterTypeDevice.INSTANCE.Lift(device), FfiConverterString.INSTANCE.Lift(requestId)));
+        } catch (Exception e) {
+            _UniffiHelpers.ReportCallbackError(ref _uniffi_out_err, e);
+        }
+    }
+
+    // Kept in static fields so that the function pointers in the table stay valid.
+    static _UniFFILib.UniffiCallbackInterfaceNearbyInstantReceiveDelegateMethod0 _requestedInstantFileReceive = RequestedInstantFileReceive;
+    static _UniFFILib.UniffiCallbackInterfaceFree _uniffiFree = FfiConverterTypeNearbyInstantReceiveDelegate.INSTANCE.Drop;
+
+    public static void Register() {
+        var vtable = new _UniFFILib.UniffiVTableCallbackInterfaceNearbyInstantReceiveDelegate {
+            requestedInstantFileReceive = Marshal.GetFunctionPointerForDelegate(_requestedInstantFileReceive),
+            uniffiFree = Marshal.GetFunctionPointerForDelegate(_uniffiFree),
+        };
+        _UniFFILib.uniffi_intershare_sdk_fn_init_callback_vtable_nearbyinstantreceivedelegate(ref vtable);
+    }
+}
+public interface ReceiveProgressDelegate {
+    void ProgressChanged(ReceiveProgressState progress);
+}
+
+class FfiConverterTypeReceiveProgressDelegate: FfiConverterCallbackInterface<ReceiveProgressDelegate> {
+    public static FfiConverterTypeReceiveProgressDelegate INSTANCE = new FfiConverterTypeReceiveProgressDelegate();
+}
+
+class UniffiCallbackInterfaceReceiveProgressDelegate {
+    static void ProgressChanged(ulong uniffiHandle, RustBuffer progress, IntPtr uniffiOutReturn, ref UniffiRustCallStatus _uniffi_out_err) {
+        try {
+            FfiConverterTypeReceiveProgressDelegate.INSTANCE.Lift(uniffiHandle).ProgressChanged(FfiConverterTypeReceiveProgressState.INSTANCE.Lift(progress));
+        } catch (Exception e) {
+            _UniffiHelpers.ReportCallbackError(ref _uniffi_out_err, e);
+        }
+    }
+
+    // Kept in static fields so that the function pointers in the table stay valid.
+    static _UniFFILib.UniffiCallbackInterfaceReceiveProgressDelegateMethod0 _progressChanged = ProgressChanged;
+    static _UniFFILib.UniffiCallbackInterfaceFree _uniffiFree = FfiConverterTypeReceiveProgressDelegate.INSTANCE.Drop;
+
+    public static void Register() {
+        var vtable = new _UniFFILib.UniffiVTableCallbackInterfaceReceiveProgressDelegate {
+            progressChanged = Marshal.GetFunctionPointerForDelegate(_progressChanged),
+            uniffiFree = Marshal.GetFunctionPointerForDelegate(_uniffiFree),
+        };
+        _UniFFILib.uniffi_intershare_sdk_fn_init_callback_vtable_receiveprogressdelegate(ref vtable);
+    }
+}
+public interface SendProgressDelegate {
+    void ProgressChanged(SendProgressState progress);
+}
+
+class FfiConverterTypeSendProgressDelegate: FfiConverterCallbackInterface<SendProgressDelegate> {
+    public static FfiConverterTypeSendProgressDelegate INSTANCE = new FfiConverterTypeSendProgressDelegate();
+}
+
+class UniffiCallbackInterfaceSendProgressDelegate {
+    static void ProgressChanged(ulong uniffiHandle, RustBuffer progress, IntPtr uniffiOutReturn, ref UniffiRustCallStatus _uniffi_out_err) {
+        try {
+            FfiConverterTypeSendProgressDelegate.INSTANCE.Lift(uniffiHandle).ProgressChanged(FfiConverterTypeSendProgressState.INSTANCE.Lift(progress));
+        } catch (Exception e) {
+            _UniffiHelpers.ReportCallbackError(ref _uniffi_out_err, e);
+        }
+    }
+
+    // Kept in static fields so that the function pointers in the table stay valid.
+    static _UniFFILib.UniffiCallbackInterfaceSendProgressDelegateMethod0 _progressChanged = ProgressChanged;
+    static _UniFFILib.UniffiCallbackInterfaceFree _uniffiFree = FfiConverterTypeSendProgressDelegate.INSTANCE.Drop;
+
+    public static void Register() {
+        var vtable = new _UniFFILib.UniffiVTableCallbackInterfaceSendProgressDelegate {
+            progressChanged = Marshal.GetFunctionPointerForDelegate(_progressChanged),
+            uniffiFree = Marshal.GetFunctionPointerForDelegate(_uniffiFree),
+        };
+        _UniFFILib.uniffi_intershare_sdk_fn_init_callback_vtable_sendprogressdelegate(ref vtable);
+    }
+}
+public interface ShareProgressDelegate {
+    void ProgressChanged(ShareProgressState progress);
+}
+
+class FfiConverterTypeShareProgressDelegate: FfiConverterCallbackInterface<ShareProgressDelegate> {
+    public static FfiConverterTypeShareProgressDelegate INSTANCE = new FfiConverterTypeShareProgressDelegate();
+}
+
+class UniffiCallbackInterfaceShareProgressDelegate {
+    static void ProgressChanged(ulong uniffiHandle, RustBuffer progress, IntPtr uniffiOutReturn, ref UniffiRustCallStatus _uniffi_out_err) {
+        try {
+            FfiConverterTypeShareProgressDelegate.INSTANCE.Lift(uniffiHandle).ProgressChanged(FfiConverterTypeShareProgressState.INSTANCE.Lift(progress));
+        } catch (Exception e) {
+            _UniffiHelpers.ReportCallbackError(ref _uniffi_out_err, e);
+        }
+    }
+
+    // Kept in static fields so that the function pointers in the table stay valid.
+    static _UniFFILib.UniffiCallbackInterfaceShareProgressDelegateMethod0 _progressChanged = ProgressChanged;
+    static _UniFFILib.UniffiCallbackInterfaceFree _uniffiFree = FfiConverterTypeShareProgressDelegate.INSTANCE.Drop;
+
+    public static void Register() {
+        var vtable = new _UniFFILib.UniffiVTableCallbackInterfaceShareProgressDelegate {
+            progressChanged = Marshal.GetFunctionPointerForDelegate(_progressChanged),
+            uniffiFree = Marshal.GetFunctionPointerForDelegate(_uniffiFree),
+        };
+        _UniFFILib.uniffi_intershare_sdk_fn_init_callback_vtable_shareprogressdelegate(ref vtable);
+    }
+}
+
+
+public interface IInternalNearbyServer {
+    void AddBluetoothImplementation( BleServerImplementationDelegate implementation);
+    void AddL2CapClient( L2CapDelegate @delegate);
+    void ChangeDevice( Device newDevice);
+    Task<byte[]> GetAdvertisementData();
+    string? GetCurrentIp();
+    string GetDeviceName();
+    void HandleIncomingConnection( NativeStreamDelegate nativeStreamHandle);
+    Task RequestDownload( string link);
+    Task RestartServer();
+    void SetBluetoothLeDetails( BluetoothLeConnectionInfo bleInfo);
+    void SetTcpDetails( TcpConnectionInfo tcpInfo);
+    Task<ShareStore> ShareFiles( List<string> filePaths,  bool allowConvenienceShare,  ShareProgressDelegate? progressDelegate);
+    Task<ShareStore> ShareText( string text,  bool allowConvenienceShare);
+    Task Start();
+    Task Stop();
+}
+
+/// <summary>
+/// Uses the same lifetime scheme as ConnectionRequest. The async methods keep no count while they
+/// wait: the native future holds its own reference.
+/// </summary>
+public class InternalNearbyServer : IInternalNearbyServer, IDisposable {
+    protected IntPtr pointer;
+    private int _wasDestroyed = 0;
+    private long _callCounter = 1;
+
+    public InternalNearbyServer(IntPtr pointer) {
+        this.pointer = pointer;
+    }
+
+    public InternalNearbyServer(Device myDevice, string fileStorage, NearbyConnectionDelegate? @delegate) :
+        this(
+    _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_intershare_sdk_fn_constructor_internalnearbyserver_new(FfiConverterTypeDevice.INSTANCE.Lower(myDevice), FfiConverterString.INSTANCE.Lower(fileStorage), FfiConverterOptionalTypeNearbyConnectionDelegate.INSTANCE.Lower(@delegate), ref _status)
+)) {}
+
+    ~InternalNearbyServer() {
+        Destroy();
+    }
+
+    protected void FreeRustArcPtr() {
+        _UniffiHelpers.RustCall((ref UniffiRustCallStatus status) => {
+    _UniFFILib.uniffi_intershare_sdk_fn_free_internalnearbyserver(pointer, ref status);
+});
+    }
+
+    protected IntPtr CloneRustArcPtr() {
+        return _UniffiHelpers.RustCall((ref UniffiRustCallStatus status) => {
+    return _UniFFILib.uniffi_intershare_sdk_fn_clone_internalnearbyserver(pointer, ref status);
+});
+    }
+
+    public void Destroy() {
+        if (System.Threading.Interlocked.CompareExchange(ref _wasDestroyed, 1, 0) == 0)
+        {
+            if (System.Threading.Interlocked.Decrement(ref _callCounter) == 0)
+            {
+                FreeRustArcPtr();
+            }
+        }
+    }
+
+    public void Dispose()
+    {
+        this.Destroy();
+        System.GC.SuppressFinalize(this);
+    }
+
+    private void IncrementCallCounter() {
+        long initialValue;
+        do
+        {
+            initialValue = System.Threading.Interlocked.Read(ref _callCounter);
+            if (initialValue == 0)
+            {
+                throw new ObjectDisposedException($"'{this.GetType().Name}' object has already been destroyed");
+            }
+            if (initialValue == long.MaxValue)
+            {
+                throw new OverflowException($"'{this.GetType().Name}' call counter would overflow");
+            }
+        }
+        while (System.Threading.Interlocked.CompareExchange(ref _callCounter, initialValue + 1, initialValue) != initialValue);
+    }
+
+    private void DecrementCallCounter() {
+        if (System.Threading.Interlocked.Decrement(ref _callCounter) == 0) {
+            FreeRustArcPtr();
+        }
+    }
+
+    internal void CallWithPointer(Action<IntPtr> action) {
+        IncrementCallCounter();
+        try {
+            action(CloneRustArcPtr());
+        } finally {
+            DecrementCallCounter();
+        }
+    }
+
+    internal T CallWithPointer<T>(Func<IntPtr, T> func) {
+        IncrementCallCounter();
+        try {
+            return func(CloneRustArcPtr());
+        } finally {
+            DecrementCallCounter();
+        }
+    }
+
+
+    public void AddBluetoothImplementation( BleServerImplementationDelegate implementation) {
+        CallWithPointer((thisPtr) => {
+            _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_intershare_sdk_fn_method_internalnearbyserver_add_bluetooth_implementation(
+        thisPtr,
+        FfiConverterTypeBleServerImplementationDelegate.INSTANCE.Lower(implementation), ref _status)
+    );
+        });
+    }
+
+    public void AddL2CapClient( L2CapDelegate @delegate) {
+        CallWithPointer((thisPtr) => {
+            _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_intershare_sdk_fn_method_internalnearbyserver_add_l2_cap_client(
+        thisPtr,
+        FfiConverterTypeL2CapDelegate.INSTANCE.Lower(@delegate), ref _status)
+    );
+        });
+    }
+
+    public void ChangeDevice( Device newDevice) {
+        CallWithPointer((thisPtr) => {
+            _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_intershare_sdk_fn_method_internalnearbyserver_change_device(
+        thisPtr,
+        FfiConverterTypeDevice.INSTANCE.Lower(newDevice), ref _status)
+    );
+        });
+    }
+
+    public async Task<byte[]> GetAdvertisementData() {
+        return await CallWithPointer((thisPtr) => _UniFFIAsync.RustCallAsync<byte[], RustBuffer, UniffiException>(
+            _UniFFILib.uniffi_intershare_sdk_fn_method_internalnearbyserver_get_advertisement_data(thisPtr),
+            _UniFFILib.ffi_intershare_sdk_rust_future_poll_rust_buffer,
+            _UniFFILib.ffi_intershare_sdk_rust_future_complete_rust_buffer,
+            _UniFFILib.ffi_intershare_sdk_rust_future_free_rust_buffer,
+            FfiConverterByteArray.INSTANCE.Lift,
+            null));
+    }
+
+    public string? GetCurrentIp() {
+        return CallWithPointer((thisPtr) => {
+            return FfiConverterOptionalString.INSTANCE.Lift(
+    _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_intershare_sdk_fn_method_internalnearbyserver_get_current_ip(
+        thisPtr, ref _status)
+    ));
+        });
+    }
+
+    public string GetDeviceName() {
+        return CallWithPointer((thisPtr) => {
+            return FfiConverterString.INSTANCE.Lift(
+    _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_intershare_sdk_fn_method_internalnearbyserver_get_device_name(
+        thisPtr, ref _status)
+    ));
+        });
+    }
+
+    public void HandleIncomingConnection( NativeStreamDelegate nativeStreamHandle) {
+        CallWithPointer((thisPtr) => {
+            _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_intershare_sdk_fn_method_internalnearbyserver_handle_incoming_connection(
+        thisPtr,
+        FfiConverterTypeNativeStreamDelegate.INSTANCE.Lower(nativeStreamHandle), ref _status)
+    );
+        });
+    }
+
+    public async Task RequestDownload( string link) {
+        await CallWithPointer((thisPtr) => _UniFFIAsync.RustCallAsync(
+            _UniFFILib.uniffi_intershare_sdk_fn_method_internalnearbyserver_request_download(thisPtr, FfiConverterString.INSTANCE.Lower(link)),
+            _UniFFILib.ffi_intershare_sdk_rust_future_poll_void,
+            _UniFFILib.ffi_intershare_sdk_rust_future_complete_void,
+            _UniFFILib.ffi_intershare_sdk_rust_future_free_void,
+            FfiConverterTypeRequestConvenienceShareErrors.INSTANCE));
+    }
+
+    public async Task RestartServer() {
+        await CallWithPointer((thisPtr) => _UniFFIAsync.RustCallAsync(
+            _UniFFILib.uniffi_intershare_sdk_fn_method_internalnearbyserver_restart_server(thisPtr),
+            _UniFFILib.ffi_intershare_sdk_rust_future_poll_void,
+            _UniFFILib.ffi_intershare_sdk_rust_future_complete_void,
+            _UniFFILib.ffi_intershare_sdk_rust_future_free_void,
+            FfiConverterTypeTransmissionSetupError.INSTANCE));
+    }
+
+    public void SetBluetoothLeDetails( BluetoothLeConnectionInfo bleInfo) {
+        CallWithPointer((thisPtr) => {
+            _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_intershare_sdk_fn_method_internalnearbyserver_set_bluetooth_le_details(
+        thisPtr,
+        FfiConverterTypeBluetoothLeConnectionInfo.INSTANCE.Lower(bleInfo), ref _status)
+    );
+        });
+    }
+
+    public void SetTcpDetails( TcpConnectionInfo tcpInfo) {
+        CallWithPointer((thisPtr) => {
+            _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_intershare_sdk_fn_method_internalnearbyserver_set_tcp_details(
+        thisPtr,
+        FfiConverterTypeTcpConnectionInfo.INSTANCE.Lower(tcpInfo), ref _status)
+    );
+        });
+    }
+
+    public async Task<ShareStore> ShareFiles( List<string> filePaths,  bool allowConvenienceShare,  ShareProgressDelegate? progressDelegate) {
+        return await CallWithPointer((thisPtr) => _UniFFIAsync.RustCallAsync<ShareStore, IntPtr, UniffiException>(
+            _UniFFILib.uniffi_intershare_sdk_fn_method_internalnearbyserver_share_files(thisPtr, FfiConverterSequenceString.INSTANCE.Lower(filePaths), FfiConverterBoolean.INSTANCE.Lower(allowConvenienceShare), FfiConverterOptionalTypeShareProgressDelegate.INSTANCE.Lower(progressDelegate)),
+            _UniFFILib.ffi_intershare_sdk_rust_future_poll_pointer,
+            _UniFFILib.ffi_intershare_sdk_rust_future_complete_pointer,
+            _UniFFILib.ffi_intershare_sdk_rust_future_free_pointer,
+            FfiConverterTypeShareStore.INSTANCE.Lift,
+            null));
+    }
+
+    public async Task<ShareStore> ShareText( string text,  bool allowConvenienceShare) {
+        return await CallWithPointer((thisPtr) => _UniFFIAsync.RustCallAsync<ShareStore, IntPtr, UniffiException>(
+            _UniFFILib.uniffi_intershare_sdk_fn_method_internalnearbyserver_share_text(thisPtr, FfiConverterString.INSTANCE.Lower(text), FfiConverterBoolean.INSTANCE.Lower(allowConvenienceShare)),
+            _UniFFILib.ffi_intershare_sdk_rust_future_poll_pointer,
+            _UniFFILib.ffi_intershare_sdk_rust_future_complete_pointer,
+            _UniFFILib.ffi_intershare_sdk_rust_future_free_pointer,
+            FfiConverterTypeShareStore.INSTANCE.Lift,
+            null));
+    }
+
+    public async Task Start() {
+        await CallWithPointer((thisPtr) => _UniFFIAsync.RustCallAsync(
+            _UniFFILib.uniffi_intershare_sdk_fn_method_internalnearbyserver_start(thisPtr),
+            _UniFFILib.ffi_intershare_sdk_rust_future_poll_void,
+            _UniFFILib.ffi_intershare_sdk_rust_future_complete_void,
+            _UniFFILib.ffi_intershare_sdk_rust_future_free_void,
+            FfiConverterTypeTransmissionSetupError.INSTANCE));
+    }
+
+    public async Task Stop() {
+        await CallWithPointer((thisPtr) => _UniFFIAsync.RustCallAsync(
+            _UniFFILib.uniffi_intershare_sdk_fn_method_internalnearbyserver_stop(thisPtr),
+            _UniFFILib.ffi_intershare_sdk_rust_future_poll_void,
+            _UniFFILib.ffi_intershare_sdk_rust_future_complete_void,
+            _UniFFILib.ffi_intershare_sdk_rust_future_free_void,
+            (CallStatusErrorHandler<UniffiException>?)null));
+    }
+}
+
+class FfiConverterTypeInternalNearbyServer: FfiConverter<InternalNearbyServer, IntPtr> {
+    public static FfiConverterTypeInternalNearbyServer INSTANCE = new FfiConverterTypeInternalNearbyServer();
+
+    public override IntPtr Lower(InternalNearbyServer value)
+    {
+        return value.CallWithPointer(thisPtr => thisPtr);
+    }
+
+    public override InternalNearbyServer Lift(IntPtr value)
+    {
+        return new InternalNearbyServer(value);
+    }
+
+    public override InternalNearbyServer Read(BigEndianStream stream)
+    {
+        return Lift(new IntPtr(stream.ReadLong()));
+    }
+
+    public override int AllocationSize(InternalNearbyServer value)
+    {
+        return 8;
+    }
+
+    public override void Write(InternalNearbyServer value, BigEndianStream stream)
+    {
+        stream.WriteLong(Lower(value).ToInt64());
+    }
+}
+
+
+public interface IShareStore {
+    string? GenerateLink();
+    byte[]? GenerateQrCode( bool darkMode);
+    Task SendTo( Device receiver,  SendProgressDelegate? progressDelegate);
+}
+
+public class ShareStore : IShareStore, IDisposable {
+    protected IntPtr pointer;
+    private int _wasDestroyed = 0;
+    private long _callCounter = 1;
+
+    public ShareStore(IntPtr pointer) {
+        this.pointer = pointer;
+    }
+
+    ~ShareStore() {
+        Destroy();
+    }
+
+    protected void FreeRustArcPtr() {
+        _UniffiHelpers.RustCall((ref UniffiRustCallStatus status) => {
+    _UniFFILib.uniffi_intershare_sdk_fn_free_sharestore(pointer, ref status);
+});
+    }
+
+    protected IntPtr CloneRustArcPtr() {
+        return _UniffiHelpers.RustCall((ref UniffiRustCallStatus status) => {
+    return _UniFFILib.uniffi_intershare_sdk_fn_clone_sharestore(pointer, ref status);
+});
+    }
+
+    public void Destroy() {
+        if (System.Threading.Interlocked.CompareExchange(ref _wasDestroyed, 1, 0) == 0)
+        {
+            if (System.Threading.Interlocked.Decrement(ref _callCounter) == 0)
+            {
+                FreeRustArcPtr();
+            }
+        }
+    }
+
+    public void Dispose()
+    {
+        this.Destroy();
+        System.GC.SuppressFinalize(this);
+    }
+
+    private void IncrementCallCounter() {
+        long initialValue;
+        do
+        {
+            initialValue = System.Threading.Interlocked.Read(ref _callCounter);
+            if (initialValue == 0)
+            {
+                throw new ObjectDisposedException($"'{this.GetType().Name}' object has already been destroyed");
+            }
+            if (initialValue == long.MaxValue)
+            {
+                throw new OverflowException($"'{this.GetType().Name}' call counter would overflow");
+            }
+        }
+        while (System.Threading.Interlocked.CompareExchange(ref _callCounter, initialValue + 1, initialValue) != initialValue);
+    }
+
+    private void DecrementCallCounter() {
+        if (System.Threading.Interlocked.Decrement(ref _callCounter) == 0) {
+            FreeRustArcPtr();
+        }
+    }
+
+    internal void CallWithPointer(Action<IntPtr> action) {
+        IncrementCallCounter();
+        try {
+            action(CloneRustArcPtr());
+        } finally {
+            DecrementCallCounter();
+        }
+    }
+
+    internal T CallWithPointer<T>(Func<IntPtr, T> func) {
+        IncrementCallCounter();
+        try {
+            return func(CloneRustArcPtr());
+        } finally {
+            DecrementCallCounter();
+        }
+    }
+
+
+    public string? GenerateLink() {
+        return CallWithPointer((thisPtr) => {
+            return FfiConverterOptionalString.INSTANCE.Lift(
+    _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_intershare_sdk_fn_method_sharestore_generate_link(
+        thisPtr, ref _status)
+    ));
+        });
+    }
+
+    public byte[]? GenerateQrCode( bool darkMode) {
+        return CallWithPointer((thisPtr) => {
+            return FfiConverterOptionalByteArray.INSTANCE.Lift(
+    _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_intershare_sdk_fn_method_sharestore_generate_qr_code(
+        thisPtr,
+        FfiConverterBoolean.INSTANCE.Lower(darkMode), ref _status)
+    ));
+        });
+    }
+
+    public async Task SendTo( Device receiver,  SendProgressDelegate? progressDelegate) {
+        await CallWithPointer((thisPtr) => _UniFFIAsync.RustCallAsync(
+            _UniFFILib.uniffi_intershare_sdk_fn_method_sharestore_send_to(thisPtr, FfiConverterTypeDevice.INSTANCE.Lower(receiver), FfiConverterOptionalTypeSendProgressDelegate.INSTANCE.Lower(progressDelegate)),
+            _UniFFILib.ffi_intershare_sdk_rust_future_poll_void,
+            _UniFFILib.ffi_intershare_sdk_rust_future_complete_void,
+            _UniFFILib.ffi_intershare_sdk_rust_future_free_void,
+            FfiConverterTypeConnectErrors.INSTANCE));
+    }
+}
+
+class FfiConverterTypeShareStore: FfiConverter<ShareStore, IntPtr> {
+    public static FfiConverterTypeShareStore INSTANCE = new FfiConverterTypeShareStore();
+
+    public override IntPtr Lower(ShareStore value)
+    {
+        return value.CallWithPointer(thisPtr => thisPtr);
+    }
+
+    public override ShareStore Lift(IntPtr value)
+    {
+        return new ShareStore(value);
+    }
+
+    public override ShareStore Read(BigEndianStream stream)
+    {
+        return Lift(new IntPtr(stream.ReadLong()));
+    }
+
+    public override int AllocationSize(ShareStore value)
+    {
+        return 8;
+    }
+
+    public override void Write(ShareStore value, BigEndianStream stream)
+    {
+        stream.WriteLong(Lower(value).ToInt64());
+    }
+}
+
+/// <summary>
+/// The library's top-level functions.
+/// </summary>
+public static class InterShareSdkMethods {
+    public static string GetBleDiscoveryCharacteristicUuid() {
+        return FfiConverterString.INSTANCE.Lift(
+    _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_intershare_sdk_fn_func_get_ble_discovery_characteristic_uuid(ref _status)
+));
+    }
+
+    public static string GetBleServiceUuid() {
+        return FfiConverterString.INSTANCE.Lift(
+    _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_intershare_sdk_fn_func_get_ble_service_uuid(ref _status)
+));
+    }
+
+    public static string GetLogFilePathStr() {
+        return FfiConverterString.INSTANCE.Lift(
+    _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_intershare_sdk_fn_func_get_log_file_path_str(ref _status)
+));
+    }
+
+    /// <summary>
+    /// Hands the stream of an L2CAP connection that the caller's Bluetooth code opened for
+    /// connectionId to the send that asked for it.
+    /// </summary>
+    public static async Task HandleIncomingL2capConnection(string connectionId, NativeStreamDelegate nativeStream) {
+        await _UniFFIAsync.RustCallAsync(
+            _UniFFILib.uniffi_intershare_sdk_fn_func_handle_incoming_l2cap_connection(FfiConverterString.INSTANCE.Lower(connectionId), FfiConverterTypeNativeStreamDelegate.INSTANCE.Lower(nativeStream)),
+            _UniFFILib.ffi_intershare_sdk_rust_future_poll_void,
+            _UniFFILib.ffi_intershare_sdk_rust_future_complete_void,
+            _UniFFILib.ffi_intershare_sdk_rust_future_free_void,
+            (CallStatusErrorHandler<UniffiException>?)null);
+    }
+
+    public static VersionCompatibility IsCompatible(Device device) {
+        return FfiConverterTypeVersionCompatibility.INSTANCE.Lift(
+    _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_intershare_sdk_fn_func_is_compatible(FfiConverterTypeDevice.INSTANCE.Lower(device), ref _status)
+));
     }
 }
 }
