@@ -74,10 +74,7 @@ public class DiscoveryTests {
 
     [Fact]
     public async Task ListeningOnATakenPortFails() {
-        var probe = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        var port = (uint)((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
+        var port = Helpers.FreePort();
         var servers = new[] { "first", "second" }.Select(name => new InternalNearbyServer(Helpers.NewDevice(name), Helpers.NewFolder(), null)).ToArray();
         foreach (var server in servers) {
             server.SetTcpDetails(new TcpConnectionInfo("127.0.0.1", port));

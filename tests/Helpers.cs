@@ -14,15 +14,23 @@ static class Helpers {
     public static Device NewDevice(string name, uint? protocolVersion = StandInProtocolVersion) =>
         new Device(Guid.NewGuid().ToString(), name, 1, protocolVersion);
 
+    public static uint FreePort() {
+        var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        probe.Start();
+        var port = (uint)((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        return port;
+    }
+
     public static string NewFolder() => Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "nearby-" + Guid.NewGuid())).FullName;
 
     /// <summary>
-    /// A server on 127.0.0.1 with a free port, started, and a discovery on the caller's side that
+    /// A server on 127.0.0.1 (by default on a free port), started, and a discovery on the caller's side that
     /// has read its advertisement.
     /// </summary>
-    public static async Task<InternalNearbyServer> StartServer(string name, NearbyConnectionDelegate? requests, string? storage = null) {
+    public static async Task<InternalNearbyServer> StartServer(string name, NearbyConnectionDelegate? requests, string? storage = null, uint port = 0) {
         var server = new InternalNearbyServer(NewDevice(name), storage ?? NewFolder(), requests);
-        server.SetTcpDetails(new TcpConnectionInfo("127.0.0.1", 0));
+        server.SetTcpDetails(new TcpConnectionInfo("127.0.0.1", port));
         await server.Start();
         return server;
     }
