@@ -624,32 +624,27 @@ EXPORT RustBuffer uniffi_intershare_sdk_fn_method_internalnearbyserver_get_curre
     return to_rb(&b);
 }
 
-EXPORT void uniffi_intershare_sdk_fn_method_internalnearbyserver_set_tcp_details(Server *s, RustBuffer info, CallStatus *st) {
+/* TCP or BLE details: a string (hostname or uuid), then a u32 (port or psm). */
+static void set_details(Server *s, RustBuffer info, char **text, uint32_t *number, int *has) {
     Rd r = reader(info);
-    char *host = get_str(&r);
-    uint32_t port = get_u32(&r);
+    char *value = get_str(&r);
+    uint32_t n = get_u32(&r);
     free(info.data);
     pthread_mutex_lock(&s->mu);
-    free(s->host);
-    s->host = host;
-    s->port = port;
-    s->has_tcp = 1;
+    free(*text);
+    *text = value;
+    *number = n;
+    *has = 1;
     pthread_mutex_unlock(&s->mu);
     obj_release(s);
 }
 
+EXPORT void uniffi_intershare_sdk_fn_method_internalnearbyserver_set_tcp_details(Server *s, RustBuffer info, CallStatus *st) {
+    set_details(s, info, &s->host, &s->port, &s->has_tcp);
+}
+
 EXPORT void uniffi_intershare_sdk_fn_method_internalnearbyserver_set_bluetooth_le_details(Server *s, RustBuffer info, CallStatus *st) {
-    Rd r = reader(info);
-    char *uuid = get_str(&r);
-    uint32_t psm = get_u32(&r);
-    free(info.data);
-    pthread_mutex_lock(&s->mu);
-    free(s->ble_uuid);
-    s->ble_uuid = uuid;
-    s->psm = psm;
-    s->has_ble = 1;
-    pthread_mutex_unlock(&s->mu);
-    obj_release(s);
+    set_details(s, info, &s->ble_uuid, &s->psm, &s->has_ble);
 }
 
 static void incoming(Server *s, Conn c);
