@@ -145,16 +145,20 @@ class StreamEnd: NativeStreamDelegate {
 /// </summary>
 class L2CapHost: L2CapDelegate {
     readonly InternalNearbyServer receiver;
-    public readonly Recorder<uint> Psms = new Recorder<uint>();
+    public readonly Recorder<string> Opened = new Recorder<string>();
 
     public L2CapHost(InternalNearbyServer receiver) {
         this.receiver = receiver;
     }
 
     public void OpenL2capConnection(string connectionId, string peripheralUuid, uint psm) {
-        Psms.Add(psm);
+        Opened.Add($"{peripheralUuid} {psm}");
         var (senderEnd, receiverEnd) = StreamEnd.Pair();
         receiver.HandleIncomingConnection(receiverEnd);
         InterShareSdkMethods.HandleIncomingL2capConnection(connectionId, senderEnd).Wait();
     }
+}
+
+class NoBluetooth: L2CapDelegate {
+    public void OpenL2capConnection(string connectionId, string peripheralUuid, uint psm) => throw new IOException("no Bluetooth adapter");
 }

@@ -91,7 +91,7 @@ public class SharingTests {
 
         AssertReceived(files, requests.Next().Accept(), storage);
         await sending.WaitAsync(Helpers.Timeout);
-        Assert.Equal(new uint[] { 133 }, host.Psms.Seen);
+        Assert.Equal(new[] { "peripheral 133" }, host.Opened.Seen);
         Assert.Contains(new SendProgressState.ConnectionMediumUpdate(ConnectionMedium.Ble), progress.Seen);
         Assert.Equal(new SendProgressState.Finished(), progress.Last());
     }
@@ -147,7 +147,10 @@ public class SharingTests {
         var bluetoothOnly = new InternalNearbyServer(Helpers.NewDevice("bluetooth"), Helpers.NewFolder(), null);
         bluetoothOnly.SetBluetoothLeDetails(new BluetoothLeConnectionInfo(Guid.NewGuid().ToString(), 129));
         await bluetoothOnly.Start();
-        await Assert.ThrowsAsync<ConnectErrors.InternalBleHandlerNotAvailable>(async () => await text.SendTo(await Helpers.Discover(bluetoothOnly), null));
+        var bluetoothDevice = await Helpers.Discover(bluetoothOnly);
+        await Assert.ThrowsAsync<ConnectErrors.InternalBleHandlerNotAvailable>(() => text.SendTo(bluetoothDevice, null));
+        sender.AddL2CapClient(new NoBluetooth());
+        await Assert.ThrowsAsync<ConnectErrors.FailedToEstablishBleConnection>(() => text.SendTo(bluetoothDevice, null).WaitAsync(Helpers.Timeout));
     }
 
     [Fact]
