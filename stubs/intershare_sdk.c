@@ -1382,7 +1382,6 @@ static Request *read_request(Server *s, Conn c) {
 }
 
 typedef struct { Server *server; Conn conn; } Incoming;
-static void send_share(Share *sh, Conn *c, int has_p, uint64_t p, CallStatus *st);
 
 static void *incoming_thread(void *p) {
     Incoming in = *(Incoming *)p;
@@ -1490,8 +1489,8 @@ static void request_report(Request *r, uint32_t tag, char kind, double value) {
     report(&receive_progress_vt, has, p, tag, kind, value);
 }
 
-/* Receives the files into the storage; the paths, or NULL where the receive stopped. */
-static Buf *receive_files(Request *r, Buf *paths) {
+/* Receives the files into the storage and adds their paths; 0 where the receive stopped. */
+static int receive_files(Request *r, Buf *paths) {
     static __thread uint8_t chunk[CHUNK];
     uint64_t got = 0;
     int failed = 0;
@@ -1515,7 +1514,7 @@ static Buf *receive_files(Request *r, Buf *paths) {
         if (!failed) put_str(paths, path);
         free(path);
     }
-    return failed ? NULL : paths;
+    return !failed;
 }
 
 EXPORT RustBuffer uniffi_intershare_sdk_fn_method_connectionrequest_accept(Request *r, CallStatus *st) {
