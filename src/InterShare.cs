@@ -104,7 +104,7 @@ class FfiConverterTypeDevice: FfiConverterRustBuffer<Device> {
     }
 }
 
-public record FileTransferIntent(string fileName, ulong fileSize, ulong fileCount) {
+public record FileTransferIntent(string? fileName, ulong fileSize, ulong fileCount) {
 }
 
 class FfiConverterTypeFileTransferIntent: FfiConverterRustBuffer<FileTransferIntent> {

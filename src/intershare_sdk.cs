@@ -77,7 +77,7 @@ class FfiConverterString: FfiConverter<string, RustBuffer> {
 
 
 public interface IConnectionRequest {
-    List<String> Accept();
+    List<String>? Accept();
     void Cancel();
     void Decline();
     ClipboardTransferIntent? GetClipboardIntent();
@@ -197,7 +197,7 @@ public class ConnectionRequest : IConnectionRequest, IDisposable {
     }
 
 
-    public List<String> Accept() {
+    public List<String>? Accept() {
         return CallWithPointer((thisPtr) => {
             return FfiConverterOptionalSequenceString.INSTANCE.Lift(
     _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
@@ -756,6 +756,16 @@ internal static class _UniffiHelpers {
     }
 
     /// <summary>
+    /// Copies a callback table to memory that is never freed, since native code keeps the table's
+    /// address and reads its slots at every later callback.
+    /// </summary>
+    public static unsafe ref T Keep<T>(T table) where T: unmanaged {
+        var kept = (T*)NativeMemory.Alloc((nuint)sizeof(T));
+        *kept = table;
+        return ref *kept;
+    }
+
+    /// <summary>
     /// Reports an exception of a callback back to native code as an unexpected error.
     /// </summary>
     public static void ReportCallbackError(ref UniffiRustCallStatus status, Exception e) {
@@ -1149,7 +1159,7 @@ class UniffiCallbackInterfaceBleDiscoveryImplementationDelegate {
             stopScanning = Marshal.GetFunctionPointerForDelegate(_stopScanning),
             uniffiFree = Marshal.GetFunctionPointerForDelegate(_uniffiFree),
         };
-        _UniFFILib.uniffi_intershare_sdk_fn_init_callback_vtable_blediscoveryimplementationdelegate(ref vtable);
+        _UniFFILib.uniffi_intershare_sdk_fn_init_callback_vtable_blediscoveryimplementationdelegate(ref _UniffiHelpers.Keep(vtable));
     }
 }
 public interface BleServerImplementationDelegate {
@@ -1189,7 +1199,7 @@ class UniffiCallbackInterfaceBleServerImplementationDelegate {
             stopServer = Marshal.GetFunctionPointerForDelegate(_stopServer),
             uniffiFree = Marshal.GetFunctionPointerForDelegate(_uniffiFree),
         };
-        _UniFFILib.uniffi_intershare_sdk_fn_init_callback_vtable_bleserverimplementationdelegate(ref vtable);
+        _UniFFILib.uniffi_intershare_sdk_fn_init_callback_vtable_bleserverimplementationdelegate(ref _UniffiHelpers.Keep(vtable));
     }
 }
 public interface DeviceListUpdateDelegate {
@@ -1229,7 +1239,7 @@ class UniffiCallbackInterfaceDeviceListUpdateDelegate {
             deviceRemoved = Marshal.GetFunctionPointerForDelegate(_deviceRemoved),
             uniffiFree = Marshal.GetFunctionPointerForDelegate(_uniffiFree),
         };
-        _UniFFILib.uniffi_intershare_sdk_fn_init_callback_vtable_devicelistupdatedelegate(ref vtable);
+        _UniFFILib.uniffi_intershare_sdk_fn_init_callback_vtable_devicelistupdatedelegate(ref _UniffiHelpers.Keep(vtable));
     }
 }
 public interface L2CapDelegate {
@@ -1258,7 +1268,7 @@ class UniffiCallbackInterfaceL2CapDelegate {
             openL2capConnection = Marshal.GetFunctionPointerForDelegate(_openL2capConnection),
             uniffiFree = Marshal.GetFunctionPointerForDelegate(_uniffiFree),
         };
-        _UniFFILib.uniffi_intershare_sdk_fn_init_callback_vtable_l2capdelegate(ref vtable);
+        _UniFFILib.uniffi_intershare_sdk_fn_init_callback_vtable_l2capdelegate(ref _UniffiHelpers.Keep(vtable));
     }
 }
 public interface NativeStreamDelegate {
@@ -1320,7 +1330,7 @@ class UniffiCallbackInterfaceNativeStreamDelegate {
             disconnect = Marshal.GetFunctionPointerForDelegate(_disconnect),
             uniffiFree = Marshal.GetFunctionPointerForDelegate(_uniffiFree),
         };
-        _UniFFILib.uniffi_intershare_sdk_fn_init_callback_vtable_nativestreamdelegate(ref vtable);
+        _UniFFILib.uniffi_intershare_sdk_fn_init_callback_vtable_nativestreamdelegate(ref _UniffiHelpers.Keep(vtable));
     }
 }
 public interface NearbyConnectionDelegate {
@@ -1349,7 +1359,7 @@ class UniffiCallbackInterfaceNearbyConnectionDelegate {
             receivedConnectionRequest = Marshal.GetFunctionPointerForDelegate(_receivedConnectionRequest),
             uniffiFree = Marshal.GetFunctionPointerForDelegate(_uniffiFree),
         };
-        _UniFFILib.uniffi_intershare_sdk_fn_init_callback_vtable_nearbyconnectiondelegate(ref vtable);
+        _UniFFILib.uniffi_intershare_sdk_fn_init_callback_vtable_nearbyconnectiondelegate(ref _UniffiHelpers.Keep(vtable));
     }
 }
 public interface NearbyInstantReceiveDelegate {
@@ -1378,7 +1388,7 @@ class UniffiCallbackInterfaceNearbyInstantReceiveDelegate {
             requestedInstantFileReceive = Marshal.GetFunctionPointerForDelegate(_requestedInstantFileReceive),
             uniffiFree = Marshal.GetFunctionPointerForDelegate(_uniffiFree),
         };
-        _UniFFILib.uniffi_intershare_sdk_fn_init_callback_vtable_nearbyinstantreceivedelegate(ref vtable);
+        _UniFFILib.uniffi_intershare_sdk_fn_init_callback_vtable_nearbyinstantreceivedelegate(ref _UniffiHelpers.Keep(vtable));
     }
 }
 public interface ReceiveProgressDelegate {
@@ -1407,7 +1417,7 @@ class UniffiCallbackInterfaceReceiveProgressDelegate {
             progressChanged = Marshal.GetFunctionPointerForDelegate(_progressChanged),
             uniffiFree = Marshal.GetFunctionPointerForDelegate(_uniffiFree),
         };
-        _UniFFILib.uniffi_intershare_sdk_fn_init_callback_vtable_receiveprogressdelegate(ref vtable);
+        _UniFFILib.uniffi_intershare_sdk_fn_init_callback_vtable_receiveprogressdelegate(ref _UniffiHelpers.Keep(vtable));
     }
 }
 public interface SendProgressDelegate {
@@ -1436,7 +1446,7 @@ class UniffiCallbackInterfaceSendProgressDelegate {
             progressChanged = Marshal.GetFunctionPointerForDelegate(_progressChanged),
             uniffiFree = Marshal.GetFunctionPointerForDelegate(_uniffiFree),
         };
-        _UniFFILib.uniffi_intershare_sdk_fn_init_callback_vtable_sendprogressdelegate(ref vtable);
+        _UniFFILib.uniffi_intershare_sdk_fn_init_callback_vtable_sendprogressdelegate(ref _UniffiHelpers.Keep(vtable));
     }
 }
 public interface ShareProgressDelegate {
@@ -1465,7 +1475,7 @@ class UniffiCallbackInterfaceShareProgressDelegate {
             progressChanged = Marshal.GetFunctionPointerForDelegate(_progressChanged),
             uniffiFree = Marshal.GetFunctionPointerForDelegate(_uniffiFree),
         };
-        _UniFFILib.uniffi_intershare_sdk_fn_init_callback_vtable_shareprogressdelegate(ref vtable);
+        _UniFFILib.uniffi_intershare_sdk_fn_init_callback_vtable_shareprogressdelegate(ref _UniffiHelpers.Keep(vtable));
     }
 }
 

@@ -186,7 +186,7 @@ static void say(const char *fmt, ...) {
     pthread_mutex_unlock(&log_mu);
 }
 
-/* ---- callback tables: kept from init for every later call ---- */
+/* ---- callback tables: their addresses kept from init for every later call ---- */
 
 typedef void (*FreeFn)(uint64_t);
 typedef void (*VoidFn)(uint64_t, void *, CallStatus *);
@@ -204,16 +204,16 @@ typedef struct { void (*received)(uint64_t, void *, void *, CallStatus *); FreeF
 typedef struct { void (*requested)(uint64_t, RustBuffer, RustBuffer, int8_t *, CallStatus *); FreeFn free; } InstantVt;
 typedef struct { BufFn changed; FreeFn free; } ProgressVt;
 
-static BleVt ble_discovery_vt, ble_server_vt;
-static DeviceListVt device_list_vt;
-static L2capVt l2cap_vt;
-static StreamVt stream_vt;
-static ConnectionVt connection_vt;
-static InstantVt instant_vt;
-static ProgressVt send_progress_vt, receive_progress_vt, share_progress_vt;
+static const BleVt *ble_discovery_vt, *ble_server_vt;
+static const DeviceListVt *device_list_vt;
+static const L2capVt *l2cap_vt;
+static const StreamVt *stream_vt;
+static const ConnectionVt *connection_vt;
+static const InstantVt *instant_vt;
+static const ProgressVt *send_progress_vt, *receive_progress_vt, *share_progress_vt;
 
 #define VTABLE(name, type, var) \
-    EXPORT void uniffi_intershare_sdk_fn_init_callback_vtable_##name(const type *t) { var = *t; }
+    EXPORT void uniffi_intershare_sdk_fn_init_callback_vtable_##name(const type *t) { var = t; }
 VTABLE(blediscoveryimplementationdelegate, BleVt, ble_discovery_vt)
 VTABLE(bleserverimplementationdelegate, BleVt, ble_server_vt)
 VTABLE(devicelistupdatedelegate, DeviceListVt, device_list_vt)
@@ -247,7 +247,7 @@ static int call_buf(BufFn fn, uint64_t handle, Buf *arg, const char *what) {
 }
 
 /* A progress state: its tag, then a double ('f') or an enum tag ('e') where it has one. */
-static void report(ProgressVt *vt, int has, uint64_t handle, uint32_t tag, char kind, double value) {
+static void report(const ProgressVt *vt, int has, uint64_t handle, uint32_t tag, char kind, double value) {
     if (!has) return;
     Buf b = {0};
     put_u32(&b, tag);
@@ -398,7 +398,7 @@ static int conn_read(Conn *c, void *p, size_t n) {
         }
         CallStatus st = {0};
         RustBuffer out = {0};
-        stream_vt.read(c->stream, n - got, &out, &st);
+        stream_vt->read(c->stream, n - got, &out, &st);
         if (callback_failed(&st, "read")) {
             snprintf(conn_error, sizeof conn_error, "stream read failed");
             return -1;
@@ -434,14 +434,14 @@ static int conn_write(Conn *c, const void *p, size_t n) {
         put(&b, (const uint8_t *)p + sent, n - sent);
         CallStatus st = {0};
         uint64_t k = 0;
-        stream_vt.write(c->stream, to_rb(&b), &k, &st);
+        stream_vt->write(c->stream, to_rb(&b), &k, &st);
         if (callback_failed(&st, "write") || k == 0) {
             snprintf(conn_error, sizeof conn_error, "stream write failed");
             return -1;
         }
         sent += k < n - sent ? k : n - sent;
     }
-    if (c->fd < 0 && call_void(stream_vt.flush, c->stream, "flush")) return -1;
+    if (c->fd < 0 && call_void(stream_vt->flush, c->stream, "flush")) return -1;
     return 0;
 }
 
@@ -449,8 +449,8 @@ static void conn_close(Conn *c) {
     if (c->fd >= 0) {
         close(c->fd);
     } else {
-        call_void(stream_vt.disconnect, c->stream, "disconnect");
-        stream_vt.free(c->stream);
+        call_void(stream_vt->disconnect, c->stream, "disconnect");
+        stream_vt->free(c->stream);
     }
 }
 
@@ -539,9 +539,9 @@ static void random_id(char *out) {
 
 static void server_destroy(Obj *o) {
     Server *s = (Server *)o;
-    if (s->has_delegate) connection_vt.free(s->delegate);
-    if (s->has_ble_impl) ble_server_vt.free(s->ble_impl);
-    if (s->has_l2cap) l2cap_vt.free(s->l2cap);
+    if (s->has_delegate) connection_vt->free(s->delegate);
+    if (s->has_ble_impl) ble_server_vt->free(s->ble_impl);
+    if (s->has_l2cap) l2cap_vt->free(s->l2cap);
     device_free(&s->me);
     free(s->storage);
     free(s->host);
@@ -576,12 +576,12 @@ static void keep_handle(pthread_mutex_t *mu, int *has, uint64_t *slot, uint64_t 
 }
 
 EXPORT void uniffi_intershare_sdk_fn_method_internalnearbyserver_add_bluetooth_implementation(Server *s, uint64_t h, CallStatus *st) {
-    keep_handle(&s->mu, &s->has_ble_impl, &s->ble_impl, h, ble_server_vt.free);
+    keep_handle(&s->mu, &s->has_ble_impl, &s->ble_impl, h, ble_server_vt->free);
     obj_release(s);
 }
 
 EXPORT void uniffi_intershare_sdk_fn_method_internalnearbyserver_add_l2_cap_client(Server *s, uint64_t h, CallStatus *st) {
-    keep_handle(&s->mu, &s->has_l2cap, &s->l2cap, h, l2cap_vt.free);
+    keep_handle(&s->mu, &s->has_l2cap, &s->l2cap, h, l2cap_vt->free);
     obj_release(s);
 }
 
@@ -708,7 +708,7 @@ static int server_start(Server *s, CallStatus *st) {
     int has_ble_impl = s->has_ble_impl;
     uint64_t ble_impl = s->ble_impl;
     pthread_mutex_unlock(&s->mu);
-    if (has_ble_impl) call_void(ble_server_vt.start, ble_impl, "start_server");
+    if (has_ble_impl) call_void(ble_server_vt->start, ble_impl, "start_server");
     return 0;
 }
 
@@ -725,7 +725,7 @@ static void server_stop(Server *s) {
         pthread_join(s->accept_thread, NULL);
         close(fd);
     }
-    if (has_ble_impl) call_void(ble_server_vt.stop, ble_impl, "stop_server");
+    if (has_ble_impl) call_void(ble_server_vt->stop, ble_impl, "stop_server");
     say("server %s stopped", s->me.name);
 }
 
@@ -803,8 +803,8 @@ static void discovery_destroy(Obj *o) {
     Discovery *d = (Discovery *)o;
     for (size_t i = 0; i < d->count; i++) device_free(&d->devices[i]);
     free(d->devices);
-    if (d->has_delegate) device_list_vt.free(d->delegate);
-    if (d->has_ble) ble_discovery_vt.free(d->ble);
+    if (d->has_delegate) device_list_vt->free(d->delegate);
+    if (d->has_ble) ble_discovery_vt->free(d->ble);
     pthread_mutex_destroy(&d->mu);
     free(d);
 }
@@ -834,7 +834,7 @@ static void add_device(Discovery *d, Device dev) {
     int has = d->has_delegate;
     pthread_mutex_unlock(&d->mu);
     say("device %s added", dev.id);
-    if (has) call_buf(device_list_vt.added, d->delegate, &b, "device_added");
+    if (has) call_buf(device_list_vt->added, d->delegate, &b, "device_added");
     else free(b.data);
 }
 
@@ -860,7 +860,7 @@ EXPORT void uniffi_intershare_sdk_fn_method_internaldiscovery_remove_discovered_
     if (found && has) {
         Buf b = {0};
         put(&b, id, strlen(id));
-        call_buf(device_list_vt.removed, d->delegate, &b, "device_removed");
+        call_buf(device_list_vt->removed, d->delegate, &b, "device_removed");
     }
     free(id);
     obj_release(d);
@@ -877,7 +877,7 @@ EXPORT RustBuffer uniffi_intershare_sdk_fn_method_internaldiscovery_get_devices(
 }
 
 EXPORT void uniffi_intershare_sdk_fn_method_internaldiscovery_add_ble_implementation(Discovery *d, uint64_t h, CallStatus *st) {
-    keep_handle(&d->mu, &d->has_ble, &d->ble, h, ble_discovery_vt.free);
+    keep_handle(&d->mu, &d->has_ble, &d->ble, h, ble_discovery_vt->free);
     obj_release(d);
 }
 
@@ -886,7 +886,7 @@ static void discovery_scan(Discovery *d, int start) {
     int has = d->has_ble;
     uint64_t ble = d->ble;
     pthread_mutex_unlock(&d->mu);
-    if (has) call_void(start ? ble_discovery_vt.start : ble_discovery_vt.stop, ble, start ? "start_scanning" : "stop_scanning");
+    if (has) call_void(start ? ble_discovery_vt->start : ble_discovery_vt->stop, ble, start ? "start_scanning" : "stop_scanning");
     obj_release(d);
 }
 
@@ -1020,11 +1020,11 @@ static void share_files_job(Future *f) {
             sh->total += info.st_size;
         }
         if (file) fclose(file);
-        report(&share_progress_vt, has_progress, progress, 2, 'f', (double)(i + 1) / n);
+        report(share_progress_vt, has_progress, progress, 2, 'f', (double)(i + 1) / n);
     }
     free(f->in1.data);
-    report(&share_progress_vt, has_progress, progress, failed ? 4 : 3, 0, 0);
-    if (has_progress) share_progress_vt.free(progress);
+    report(share_progress_vt, has_progress, progress, failed ? 4 : 3, 0, 0);
+    if (has_progress) share_progress_vt->free(progress);
     say("%u files shared as %s", sh->count, sh->id);
     f->ptr = sh;
 }
@@ -1045,7 +1045,7 @@ static const char *base_name(const char *path) {
 
 /* Sends the share over an open connection; errors go to st as ConnectErrors. */
 static void send_share(Share *sh, Conn *c, int has_p, uint64_t p, CallStatus *st) {
-    report(&send_progress_vt, has_p, p, 3, 0, 0);
+    report(send_progress_vt, has_p, p, 3, 0, 0);
     Buf req = {0};
     put_u8(&req, 1);
     pthread_mutex_lock(&sh->server->mu);
@@ -1070,7 +1070,7 @@ static void send_share(Share *sh, Conn *c, int has_p, uint64_t p, CallStatus *st
     }
     if (!answer) {
         say("share %s declined", sh->id);
-        report(&send_progress_vt, has_p, p, 8, 0, 0);
+        report(send_progress_vt, has_p, p, 8, 0, 0);
         set_error(st, 6, NULL);
         return;
     }
@@ -1083,14 +1083,14 @@ static void send_share(Share *sh, Conn *c, int has_p, uint64_t p, CallStatus *st
             failed = !file || fread(chunk, 1, n, file) != n || conn_write(c, chunk, n);
             left -= n;
             sent += n;
-            if (!failed) report(&send_progress_vt, has_p, p, 5, 'f', (double)sent / sh->total);
+            if (!failed) report(send_progress_vt, has_p, p, 5, 'f', (double)sent / sh->total);
         }
         if (file) fclose(file);
     }
     uint8_t done = 0;
     if (!failed && !sh->is_text && (conn_read(c, &done, 1) || !done)) failed = 1;
     say("share %s %s", sh->id, failed ? "cancelled" : "sent");
-    report(&send_progress_vt, has_p, p, failed ? 6 : 7, 0, 0);
+    report(send_progress_vt, has_p, p, failed ? 6 : 7, 0, 0);
 }
 
 typedef struct Pending {
@@ -1122,7 +1122,7 @@ static int open_l2cap(Server *s, const Route *route, Conn *c, CallStatus *st) {
     pending = &me;
     pthread_mutex_unlock(&pending_mu);
     CallStatus cs = {0};
-    l2cap_vt.open(client, string_rb(me.id), string_rb(route->uuid), route->psm, NULL, &cs);
+    l2cap_vt->open(client, string_rb(me.id), string_rb(route->uuid), route->psm, NULL, &cs);
     int failed = callback_failed(&cs, "open_l2cap_connection");
     struct timespec until;
     clock_gettime(CLOCK_REALTIME, &until);
@@ -1186,7 +1186,7 @@ static void send_to_job(Future *f) {
     } else if (compatibility(to.has_pv, to.pv) != 0) {
         set_error(st, 1, NULL);
     } else {
-        report(&send_progress_vt, has_p, p, 2, 0, 0);
+        report(send_progress_vt, has_p, p, 2, 0, 0);
         Route route = {0};
         int found = 0;
         pthread_mutex_lock(&routes_mu);
@@ -1211,14 +1211,14 @@ static void send_to_job(Future *f) {
         }
         if (open == 0) {
             say("share %s to %s over %s", sh->id, to.id, route.has_tcp ? "tcp" : "l2cap");
-            report(&send_progress_vt, has_p, p, 4, 'e', route.has_tcp ? 2 : 1);
+            report(send_progress_vt, has_p, p, 4, 'e', route.has_tcp ? 2 : 1);
             send_share(sh, &c, has_p, p, st);
             conn_close(&c);
         }
         free(route.host);
         free(route.uuid);
     }
-    if (has_p) send_progress_vt.free(p);
+    if (has_p) send_progress_vt->free(p);
     device_free(&to);
     obj_release(sh);
 }
@@ -1324,7 +1324,7 @@ static void request_close(Request *r) {
 static void request_destroy(Obj *o) {
     Request *r = (Request *)o;
     request_close(r);
-    if (r->has_progress) receive_progress_vt.free(r->progress);
+    if (r->has_progress) receive_progress_vt->free(r->progress);
     for (uint32_t i = 0; i < r->count; i++) free(r->names[i]);
     free(r->names);
     free(r->sizes);
@@ -1399,7 +1399,7 @@ static void *incoming_thread(void *p) {
         if (r) {
             say("request from %s received", r->sender.id);
             CallStatus st = {0};
-            if (has) connection_vt.received(delegate, obj_clone(r), NULL, &st);
+            if (has) connection_vt->received(delegate, obj_clone(r), NULL, &st);
             callback_failed(&st, "received_connection_request");
             obj_release(r);
         }
@@ -1486,7 +1486,7 @@ static void request_report(Request *r, uint32_t tag, char kind, double value) {
     int has = r->has_progress;
     uint64_t p = r->progress;
     pthread_mutex_unlock(&r->mu);
-    report(&receive_progress_vt, has, p, tag, kind, value);
+    report(receive_progress_vt, has, p, tag, kind, value);
 }
 
 /* Receives the files into the storage and adds their paths; 0 where the receive stopped. */
@@ -1608,7 +1608,7 @@ EXPORT int8_t uniffi_intershare_sdk_fn_method_connectionrequest_is_link(Request 
 }
 
 EXPORT void uniffi_intershare_sdk_fn_method_connectionrequest_set_progress_delegate(Request *r, uint64_t h, CallStatus *st) {
-    keep_handle(&r->mu, &r->has_progress, &r->progress, h, receive_progress_vt.free);
+    keep_handle(&r->mu, &r->has_progress, &r->progress, h, receive_progress_vt->free);
     obj_release(r);
 }
 
@@ -1620,7 +1620,7 @@ EXPORT void uniffi_intershare_sdk_fn_method_connectionrequest_update_progress(Re
     pthread_mutex_unlock(&r->mu);
     if (has) {
         CallStatus cs = {0};
-        receive_progress_vt.changed(p, state, NULL, &cs);
+        receive_progress_vt->changed(p, state, NULL, &cs);
         callback_failed(&cs, "progress_changed");
     } else {
         free(state.data);

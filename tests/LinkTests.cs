@@ -49,7 +49,7 @@ public class LinkTests {
         var request = requests.Next();
         Assert.Equal("sharer", request.GetSender().name);
         Assert.Equal("shared through a link", request.GetClipboardIntent()!.clipboardContent);
-        Assert.Empty(request.Accept());
+        Assert.Empty(request.Accept()!);
     }
 
     [Fact]

@@ -36,7 +36,7 @@ public class SharingTests {
         var receiving = new ReceiveProgress();
         request.SetProgressDelegate(receiving);
         request.UpdateProgress(new ReceiveProgressState.Extracting());
-        Assert.Empty(request.Accept());
+        Assert.Empty(request.Accept()!);
         await sending.WaitAsync(Helpers.Timeout);
 
         Assert.Equal(new ReceiveProgressState[] { new ReceiveProgressState.Extracting(), new ReceiveProgressState.Finished() }, receiving.Seen);
@@ -65,7 +65,7 @@ public class SharingTests {
         Assert.False(request.IsLink());
         var receiving = new ReceiveProgress();
         request.SetProgressDelegate(receiving);
-        AssertReceived(files, request.Accept(), storage);
+        AssertReceived(files, request.Accept()!, storage);
         await sending.WaitAsync(Helpers.Timeout);
 
         Assert.Equal(new ReceiveProgressState.Handshake(), receiving.Seen.First());
@@ -89,7 +89,7 @@ public class SharingTests {
         var progress = new SendProgress();
         var sending = (await sender.ShareFiles(files.ToList(), false, null)).SendTo(await Helpers.Discover(receiver, "peripheral"), progress);
 
-        AssertReceived(files, requests.Next().Accept(), storage);
+        AssertReceived(files, requests.Next().Accept()!, storage);
         await sending.WaitAsync(Helpers.Timeout);
         Assert.Equal(new[] { "peripheral 133" }, host.Opened.Seen);
         Assert.Contains(new SendProgressState.ConnectionMediumUpdate(ConnectionMedium.Ble), progress.Seen);
