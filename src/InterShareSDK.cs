@@ -135,11 +135,11 @@ internal class FfiConverterTypeSendProgressState : FfiConverterRustBuffer<SendPr
     public override int AllocationSize(SendProgressState value)
     {
         switch(value) {
-            case SendProgressState.Unknown unknown_value:
+            case SendProgressState.Unknown _:
                 return 4;
-            case SendProgressState.Connecting connecting_value:
+            case SendProgressState.Connecting _:
                 return 4;
-            case SendProgressState.Requesting requesting_value:
+            case SendProgressState.Requesting _:
                 return 4;
             case SendProgressState.ConnectionMediumUpdate variant_value:
                 return 4
@@ -147,11 +147,11 @@ internal class FfiConverterTypeSendProgressState : FfiConverterRustBuffer<SendPr
                     case SendProgressState.Transferring variant_value:
                 return 4
                     + FfiConverterDouble.INSTANCE.AllocationSize(variant_value.progress);
-                    case SendProgressState.Cancelled cancelled_value:
+                    case SendProgressState.Cancelled _:
                 return 4;
-            case SendProgressState.Finished finished_value:
+            case SendProgressState.Finished _:
                 return 4;
-            case SendProgressState.Declined declined_value:
+            case SendProgressState.Declined _:
                 return 4;
             default:
                 throw new InternalException(String.Format("invalid enum value '{0}' in FfiConverterTypeSendProgressState.AllocationSize()", value));
@@ -165,13 +165,13 @@ internal class FfiConverterTypeSendProgressState : FfiConverterRustBuffer<SendPr
     public override void Write(SendProgressState value, BigEndianStream stream)
     {
         switch(value) {
-            case SendProgressState.Unknown unknown_value:
+            case SendProgressState.Unknown _:
                 stream.WriteInt(1);
                 break;
-            case SendProgressState.Connecting connecting_value:
+            case SendProgressState.Connecting _:
                 stream.WriteInt(2);
                 break;
-            case SendProgressState.Requesting requesting_value:
+            case SendProgressState.Requesting _:
                 stream.WriteInt(3);
                 break;
             case SendProgressState.ConnectionMediumUpdate variant_value:
@@ -182,13 +182,13 @@ internal class FfiConverterTypeSendProgressState : FfiConverterRustBuffer<SendPr
                 stream.WriteInt(5);
                 FfiConverterDouble.INSTANCE.Write(variant_value.progress, stream);
                 break;
-            case SendProgressState.Cancelled cancelled_value:
+            case SendProgressState.Cancelled _:
                 stream.WriteInt(6);
                 break;
-            case SendProgressState.Finished finished_value:
+            case SendProgressState.Finished _:
                 stream.WriteInt(7);
                 break;
-            case SendProgressState.Declined declined_value:
+            case SendProgressState.Declined _:
                 stream.WriteInt(8);
                 break;
             default:
@@ -224,14 +224,14 @@ internal class FfiConverterTypeShareProgressState : FfiConverterRustBuffer<Share
     public override int AllocationSize(ShareProgressState value)
     {
         switch(value) {
-            case ShareProgressState.Unknown unknown_value:
+            case ShareProgressState.Unknown _:
                 return 4;
             case ShareProgressState.Compressing variant_value:
                 return 4
                     + FfiConverterDouble.INSTANCE.AllocationSize(variant_value.progress);
-                    case ShareProgressState.Finished finished_value:
+                    case ShareProgressState.Finished _:
                 return 4;
-            case ShareProgressState.Error error_value:
+            case ShareProgressState.Error _:
                 return 4;
             default:
                 throw new InternalException(String.Format("invalid enum value '{0}' in FfiConverterTypeShareProgressState.AllocationSize()", value));
@@ -244,17 +244,17 @@ internal class FfiConverterTypeShareProgressState : FfiConverterRustBuffer<Share
     public override void Write(ShareProgressState value, BigEndianStream stream)
     {
         switch(value) {
-            case ShareProgressState.Unknown unknown_value:
+            case ShareProgressState.Unknown _:
                 stream.WriteInt(1);
                 break;
             case ShareProgressState.Compressing variant_value:
                 stream.WriteInt(2);
                 FfiConverterDouble.INSTANCE.Write(variant_value.progress, stream);
                 break;
-            case ShareProgressState.Finished finished_value:
+            case ShareProgressState.Finished _:
                 stream.WriteInt(3);
                 break;
-            case ShareProgressState.Error error_value:
+            case ShareProgressState.Error _:
                 stream.WriteInt(4);
                 break;
             default:
