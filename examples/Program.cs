@@ -17,7 +17,7 @@ var received = new AcceptAll();
 var phone = await StartServer("Phone", received);
 var laptop = await StartServer("Laptop", null);
 
-var discovery = new InternalDiscovery((DeviceListUpdateDelegate?)null);
+var discovery = new InternalDiscovery(null);
 discovery.ParseDiscoveryMessage(await phone.GetAdvertisementData(), null);
 var phoneDevice = discovery.GetDevices().Single();
 Console.WriteLine($"Laptop discovered {phoneDevice.name} ({phoneDevice.id}), protocol version {phoneDevice.protocolVersion}");

@@ -39,7 +39,7 @@ public class DiscoveryTests {
 
     [Fact]
     public void WhatIsNoAdvertisementChangesNothing() {
-        var discovery = new InternalDiscovery((DeviceListUpdateDelegate?)null);
+        var discovery = new InternalDiscovery(null);
         discovery.ParseDiscoveryMessage(Array.Empty<byte>(), null);
         discovery.ParseDiscoveryMessage(new byte[] { (byte)'N', (byte)'S', (byte)'A', (byte)'D', 0, 0, 0, 9, 1 }, "uuid");
         Assert.Empty(discovery.GetDevices());
@@ -57,7 +57,7 @@ public class DiscoveryTests {
         Assert.Empty(await server.GetAdvertisementData());
         Assert.Equal(new[] { "StartServer", "StopServer", "StartServer", "StopServer" }, bluetooth.Seen);
 
-        var discovery = new InternalDiscovery((DeviceListUpdateDelegate?)null);
+        var discovery = new InternalDiscovery(null);
         discovery.AddBleImplementation(bluetooth);
         discovery.Start();
         discovery.Stop();

@@ -36,7 +36,7 @@ static class Helpers {
     }
 
     public static async Task<Device> Discover(InternalNearbyServer server, string? bleUuid = null) {
-        var discovery = new InternalDiscovery((DeviceListUpdateDelegate?)null);
+        var discovery = new InternalDiscovery(null);
         discovery.ParseDiscoveryMessage(await server.GetAdvertisementData(), bleUuid);
         return discovery.GetDevices().Single(device => device.name == server.GetDeviceName());
     }
